@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AcDelayTime : AcTimeAction
+{
+    public AcDelayTime(float duration)
+        : base(duration)
+    {
+    }
+}

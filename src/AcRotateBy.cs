@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class AcRotateBy : AcTimeAction
+{
+
+    protected Transform m_tragetTransform;
+
+    protected float m_startX;
+    protected float m_startY;
+    protected float m_startZ;
+
+    protected float m_endX;
+    protected float m_endY;
+    protected float m_endZ;
+
+    public AcRotateBy(float duration, float x, float y, float z) : base(duration)
+    {
+        this.m_endX = x;
+        this.m_endY = y;
+        this.m_endZ = z;
+    }
+
+    public override void runWidthTarget(GameObject target)
+    {
+        base.runWidthTarget(target);
+
+        this.m_tragetTransform = target.GetComponent<Transform>();
+        this.m_startX = m_tragetTransform.localEulerAngles.x;
+        this.m_startY = m_tragetTransform.localEulerAngles.y;
+        this.m_startZ = m_tragetTransform.localEulerAngles.z;
+    }
+
+    protected override void onRepeat()
+    {
+        base.onRepeat();
+
+        m_startX += m_endX;
+        m_startY += m_endY;
+        m_startZ += m_endZ;
+
+        m_tragetTransform.localRotation = Quaternion.Euler(m_startX, m_startY, m_startZ);
+    }
+
+    protected override void updateAction()
+    {
+        base.updateAction();
+
+        m_tragetTransform.localRotation
+            = Quaternion.Euler(m_startX + m_percent * (m_endX), m_startY + m_percent * (m_endY), m_startZ + m_percent * (m_endZ));
+    }
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+namespace BrataRen.Bounzy {
+	[Game]
+	public class BossEnemyComponent : IComponent {}
+}

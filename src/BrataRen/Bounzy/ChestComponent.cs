@@ -1,0 +1,12 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+namespace BrataRen.Bounzy
+{
+	[Game]
+	[SingleEntity]
+	[CustomPrefix("carries")]
+	public class ChestComponent : IComponent
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+namespace BrataRen.Bounzy {
+	[Game] // Data Based
+	public class EnemyComponent : IComponent {
+		public EnemyData data;
+	}
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+namespace BrataRen.Bounzy {
+	[Game] // Data Based
+	public class EnemySpawnProbabilityComponent : IComponent {
+		public SpawnProbability probability;
+	}
+}

@@ -1,0 +1,13 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+namespace BrataRen.Bounzy
+{
+    [Game]
+    [SingleEntity]
+    [CustomPrefix("enable")]
+    public class FastForwardComponent : IComponent
+    {
+
+    }
+}

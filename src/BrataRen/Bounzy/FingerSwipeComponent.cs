@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace BrataRen.Bounzy
+{
+    [Input]
+    public class FingerSwipeComponent : IComponent
+    {
+        public Lean.LeanFinger finger;
+    }
+}

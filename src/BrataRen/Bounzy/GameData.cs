@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace BrataRen.Bounzy
+{
+    public class GameData
+    {
+        public PlayerData player;
+        public WorldData world;
+
+        public HeroUnitData [] heroUnits;
+    }
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+namespace BrataRen.Bounzy {
+	[Game] // Idle
+	public class GhostComponent : IComponent {
+		public bool isActive;
+	}
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+namespace BrataRen.Bounzy {
+	[Game] // Idle
+	public class GhostEnemyComponent : IComponent {
+	}
+}

@@ -1,0 +1,9 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+namespace BrataRen.Bounzy {
+	[Game, SingleEntity]
+	public class HitWaveComponent : IComponent {
+		public int value;
+	}
+}

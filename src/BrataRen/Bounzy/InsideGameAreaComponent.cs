@@ -1,0 +1,9 @@
+using Entitas;
+
+namespace BrataRen.Bounzy
+{
+	[Input]
+	public class InsideGameAreaComponent : IComponent
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace BrataRen.Bounzy
+{
+    [Game]
+    public class LastPositionIndexComponent : IComponent
+    {
+        public int y;
+    }
+}

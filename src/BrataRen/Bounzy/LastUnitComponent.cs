@@ -1,0 +1,10 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+namespace BrataRen.Bounzy
+{
+    [Game, SingleEntity]
+	public class LastUnitComponent : IComponent
+	{
+	}
+}

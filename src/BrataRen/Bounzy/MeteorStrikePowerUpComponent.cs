@@ -1,0 +1,10 @@
+using Entitas;
+using UnityEngine;
+
+namespace BrataRen.Bounzy
+{
+    [Game]
+    public class MeteorStrikePowerUpComponent : IComponent
+    {
+    }
+}

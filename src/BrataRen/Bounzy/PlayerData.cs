@@ -1,0 +1,98 @@
+using Newtonsoft.Json;
+using System;
+using BrataRen.Bounzy.Tournament;
+
+namespace BrataRen.Bounzy
+{
+    public class PlayerSaveData
+    {
+        public int stageLevel;
+        public int softCurrency;
+        public int hardCurrency;
+        public int previousStageIndex;
+        public int stars;
+
+
+        public int lastTournamentDay;
+        public int highestBadge;
+        public int currentTournamentBadge;
+        public string tournamentPlayerName;
+        public bool didChangePlayerName;
+        public int userGainedNewBadge;
+        public int currentTournamentEnded;
+
+        public bool didIAP;
+        public bool canSeeAds;
+
+        public DateTime installDate;
+
+        public int level;
+        public long experience;
+
+        public int barracksTier;
+        public int barracksArmySize;
+
+        public int forgeTier;
+        public int forgeUnitPower;
+
+        public int wallTier;
+        public int wallHealth;
+
+        public int magicWellTier;
+
+        // This approach is for more than two type of units
+        public UnitSaveData [] units;
+
+        public TutorialSaveData [] tutorials;
+
+        public ChestSaveData [] chests;
+    }
+
+    public class TutorialSaveData
+    {
+        public string id;
+        public bool isCompleted;
+
+        public TutorialSaveData(string id, bool isCompleted)
+        {
+            this.id = id;
+            this.isCompleted = isCompleted;
+        }
+    }
+
+    public class UnitSaveData
+    {
+        public int id;
+        public UnitType type;
+
+        public UnitSaveData()
+        {
+
+        }
+
+        public UnitSaveData(UnitType type, int id)
+        {
+            this.id = id;
+            this.type = type;
+        }
+    }
+
+    public class ChestSaveData
+    {
+        public int softCurrency;
+        public int hardCurrency;
+        public int earnedStage;
+
+        public ChestSaveData()
+        {
+
+        }
+
+        public ChestSaveData(int softCurrency, int hardCurrency, int earnedStage)
+        {
+            this.softCurrency = softCurrency;
+            this.hardCurrency = hardCurrency;
+            this.earnedStage = earnedStage;
+        }
+    }
+}

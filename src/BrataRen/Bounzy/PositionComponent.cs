@@ -1,0 +1,11 @@
+using Entitas;
+using UnityEngine;
+
+namespace BrataRen.Bounzy
+{
+    [Game]
+    public class PositionComponent : IComponent
+    {
+        public Vector3 value;
+    }
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace BrataRen.Bounzy
+{
+    [Game]
+    public class UnitComponent : IComponent
+    {
+        public UnitData data;
+    }
+}

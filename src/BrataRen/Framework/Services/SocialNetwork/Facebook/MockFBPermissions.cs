@@ -1,0 +1,74 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using BrataRen.Framework.SceneAttach;
+
+namespace BrataRen.Framework.Services.SocialNetwork.Facebook
+{
+	public class LoginWithReadPermissions
+	{
+        private readonly Action _failureCallback;
+
+        private readonly Action _successCallback;
+
+        public LoginWithReadPermissions(string[] scope, Action success, Action failure)
+        {
+            _successCallback = success;
+            _failureCallback = failure;
+
+            AuthCallback();
+        }
+
+        private void AuthCallback()
+        {
+            _successCallback();
+
+            return;
+        }
+	}
+
+	public class LoginWithPublishPermissions
+	{
+		private readonly Action _failureCallback;
+
+        private readonly Action _successCallback;
+
+        public LoginWithPublishPermissions(string[] scope, Action success, Action failure)
+        {
+            _successCallback = success;
+            _failureCallback = failure;
+
+            AuthCallback();
+        }
+
+        private void AuthCallback()
+        {
+            _successCallback();
+
+            return;
+        }
+	}
+
+    public class Permissions
+	{
+		private readonly Action _failureCallback;
+
+        private readonly Action<string[]> _successCallback;
+
+        public Permissions(Action<string[]> success, Action failure)
+        {
+            _successCallback = success;
+            _failureCallback = failure;
+
+            Callback();
+        }
+
+        private void Callback()
+        {
+            var permissions = new string[0];
+
+            _successCallback(permissions);
+            return;
+        }
+	}
+}

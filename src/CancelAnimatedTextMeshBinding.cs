@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CancelAnimatedTextMeshBinding : ComponentBinding<AnimatedTextMesh, bool>
+{
+    protected override void OnValueChanged( bool value )
+    {
+        if ( value ) {
+            component.Cancel();
+        }            
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MageInstanceParent : MonoBehaviour 
+{
+
+	private void OnEnable () {
+		MageController.MoveMageTo (transform);
+	}
+		
+}

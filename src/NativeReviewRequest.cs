@@ -1,0 +1,12 @@
+/*
+ * Static hook called by ReviewRequestService when it asks the player for a store review.
+ */
+using UnityEngine;
+
+public class NativeReviewRequest 
+{
+  public static void RequestReview()
+  {
+
+  }
+}

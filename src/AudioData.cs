@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum Music
-{
-    InGame,
-    Menu
-}
-
 public class AudioData : ScriptableObject 
 {
     public AudioClip None;

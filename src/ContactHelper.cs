@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class ContactHelper
 {
-	public static ContactDirection GetContactDirection(Bounds bounds, Vector2 contactPoint)
+	public static ContactDirection GetContactDirection(this Bounds bounds, Vector2 contactPoint)
 	{
 		ContactDirection direction = ContactDirection.None;
 		// ClosestPoint clamps the point into the box, so a point left of it lands exactly on

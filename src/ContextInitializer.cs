@@ -1,12 +1,8 @@
 using UnityEngine;
 using BrataRen.Framework.Context;
 using BrataRen.Bounzy;
-using BrataRen.Framework.Unity;
 using BrataRen.Framework.Services;
 using BrataRen.Framework.Services.Analytics;
-using BrataRen.Framework.Services.Backend;
-using BrataRen.Framework.Services.Facebook;
-using BrataRen.Framework.Services.Platform;
 using BrataRen.Framework.Services.Store;
 
 public static class ContextInitializer

@@ -71,7 +71,7 @@ public class EnemyCollisionController: MonoBehaviour {
 		float duration = ps.main.duration;
 		ParticleSystem.ColorOverLifetimeModule pm = ps.colorOverLifetime;
 
-		if(entity.hasUnit) {
+		if(spellEntity.hasUnit) {
 			pm.color = BrataRen.Bounzy.UnitVisualFactory.Instance.GetUnitColor(spellEntity.unit.data.powerLevel);
 		}
 

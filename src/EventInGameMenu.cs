@@ -1,6 +1,4 @@
 using Entitas;
-using BrataRen.Framework.EventSystem;
-using BrataRen.Framework.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using Entitas;
 using BrataRen.Framework.Context;
-using BrataRen.Framework.EventSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

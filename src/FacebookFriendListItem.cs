@@ -1,8 +1,6 @@
-using Dhelpers;
 using BrataRen.Bounzy;
 using BrataRen.Framework.Services;
 using BrataRen.Framework.Services.SocialNetwork.Facebook;
-using BrataRen.Framework.Services.SocialNetwork.Facebook.GiftData;
 using System;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,6 @@
 public static class FlagsHelper {
 
-    public static bool IsSet<T>(T flags, T flag) where T : struct {
+    public static bool IsSet<T>(this T flags, T flag) where T : struct {
         int flagsValue = (int)(object)flags;
         int flagValue = (int)(object)flag;
 

@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour
             GameServices.GetDB().SetInt(KEY_SIGN_TIMES, _signTimes);
             GameServices.GetDB().SetLong(KEY_SIGN_LASTTIME, _lastSignTime);
         }
-        torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_SignSuccess);
+        yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_SignSuccess);
     }
     #endregion
 
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour
         _buySale = true;
         GameServices.GetDB().SetBool(KEY_BUYSALE, true);
         NoAd();
-        torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_buySaleChanged);
+        yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_buySaleChanged);
     }
     public bool FirstShowBuySale = true;
     #endregion
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour
     public void InitWave(int wave)
     {
         m_angleNode = GetAngleNode(wave);
-        torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_angleChange);
+        yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_angleChange);
     }
     /// <summary>
     /// 是否在角度范围内
@@ -324,11 +324,11 @@ public class GameManager : MonoBehaviour
                 m_tiliData.lastTime = BrataRen.Framework.TimeUtils.GetTime();
                 ++m_tiliData.num;
                 _saveTili();
-                torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_TiliChange);
+                yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_TiliChange);
             }
             if ((int)m_tiliDelay != prev)
             {
-                torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_TiliTimeChange);
+                yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_TiliTimeChange);
             }
         }
     }
@@ -376,7 +376,7 @@ public class GameManager : MonoBehaviour
                 }
             }
         }
-        torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_TiliChange);
+        yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_TiliChange);
     }
     public string TiliLeftAddTime()
     {
@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour
             }
             m_tiliData.lastTime = BrataRen.Framework.TimeUtils.GetTime();
             _saveTili();
-            torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_TiliChange);
+            yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_TiliChange);
         }
     }
     public void ChangeTili(int n)
@@ -434,7 +434,7 @@ public class GameManager : MonoBehaviour
             }
             m_tiliData.lastTime = BrataRen.Framework.TimeUtils.GetTime();
             _saveTili();
-            torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_TiliChange);
+            yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_TiliChange);
         }
     }
     #endregion

@@ -35,7 +35,7 @@ public class HotshotCollisionController : MonoBehaviour {
 				StageUtils.GiveDamageWithHeroUnit(hotshotUnit.id, hotshotUnit.level,
 					hotshotSpellID.entity.damage.value);
 				GameEvents.RaiseHitEnemyEvent();
-				torriVan.EventDispatcher.Broadcast(torriVan.EventName.EV_AddCombo);
+				yunCore.EventDispatcher.Broadcast(yunCore.EventName.EV_AddCombo);
 
 				if(hotshotSpellID.entity.heroUnit.data.heroType == HeroType.Hotshot) {
 					GameObject entitasSpell = ObjectPool.GetInstance()

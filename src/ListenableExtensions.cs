@@ -3,7 +3,6 @@
  * to its Broadcaster, so an implementer only has to expose that property.
  */
 using System;
-using BrataRen.Framework.Events;
 using UnityEngine;
 
 public static class ListenableExtensions

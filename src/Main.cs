@@ -9,7 +9,6 @@ using BrataRen.Framework.Context;
 using BrataRen.Framework.SceneAttach;
 using BrataRen.DataBinding.Core;
 using BrataRen.Framework.Services;
-using BrataRen.Framework.Util;
 using Entitas;
 using GameSparks.Core;
 using UnityEngine.UI;

@@ -3,18 +3,18 @@ using BrataRen.Bounzy;
 using BrataRen.DataBinding;
 using BrataRen.DataBinding.Core;
 using BrataRen.Framework.Context;
+using Context = BrataRen.Framework.Context.Context;
 using BrataRen.Framework.Services.AudioService;
 using BrataRen.Framework.Services.Database;
 using BrataRen.Framework.Services.GameBackend;
 using BrataRen.Framework.Services.GameBackend.Persistency;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
-using BrataRen.Framework.StateMachine;
 using MenuSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Linq;
-using torriVan;
+using yunCore;
 
 public class MainMenu : MenuSystem.Menu
 {
@@ -177,7 +177,7 @@ public class MainMenu : MenuSystem.Menu
 				{
 					if (val.Equals("true") && !PlayerUtils.DidIAP())
 					{
-						PlayerUtils.SetDidIAP(b: true, commitNow: true);
+						PlayerUtils.SetDidIAP(value: true, save: true);
 						GameServices.GetAdManager().HideBanner();
 						Debug.Log((object)("[MainMenu] Got didIAP: " + key + ": " + val));
 					}
@@ -255,8 +255,8 @@ public class MainMenu : MenuSystem.Menu
 			GameManager.Instance.ChangeTili(-1);
 			Main.GetInstance().ShowMenuWithCloudAnimation(MenuSystem.MenuType.InGame, delegate
 			{
-				Main.GetInstance().ToggleVillage(on: false);
-				Main.GetInstance().Play(reset: false);
+				Main.GetInstance().ToggleVillage(value: false);
+				Main.GetInstance().Play(isRestart: false);
 			});
 			AnalyticsUtils.SendUIEvent("play", "main_menu");
 			GameServices.GetAudioService().PlayEffect("play", 1f, 1f);

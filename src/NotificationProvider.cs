@@ -1,5 +1,4 @@
 using BrataRen.Bounzy;
-using BrataRen.Framework.Resource;
 using BrataRen.Framework.SceneAttach;
 using BrataRen.Framework.Services;
 using BrataRen.Framework.Services.Database;

@@ -402,37 +402,37 @@ public class OutLog : MonoBehaviour {
 			GUILayout.BeginHorizontal();
 			if (GUILayout.Button("pay", GUILayout.Width(height * 2), GUILayout.Height(height)))
 			{
-				WelneVia.WelneViaSDKManager.instance.TestPay();
+				WelneViaSDKManager.instance.TestPay();
 			}
 			GUILayout.Space(height);
 			if (GUILayout.Button("ADBanner", GUILayout.Width(height * 2), GUILayout.Height(height)))
 			{
-				WelneVia.WelneViaSDKManager.instance.ShowADBanner();
+				WelneViaSDKManager.instance.ShowADBanner();
 			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(height);
 			if (GUILayout.Button("ADVideo", GUILayout.Width(height * 5), GUILayout.Height(height)))
 			{
-				if (WelneVia.WelneViaSDKManager.instance.IsVideoReady ())
+				if (WelneViaSDKManager.instance.IsVideoReady ())
 				{
-					WelneVia.WelneViaSDKManager.instance.ShowVideoAd(null);
+					WelneViaSDKManager.instance.ShowVideoAd(null);
 				}
 			}
 			if (GUILayout.Button("插屏广告", GUILayout.Width(height * 5), GUILayout.Height(height)))
 			{
-				WelneVia.WelneViaSDKManager.instance.ShowInterAd();
+				WelneViaSDKManager.instance.ShowInterAd();
 			}
 			if(GUILayout.Button("MTA Report", GUILayout.Width(height * 5), GUILayout.Height(height)))
 			{
 				Dictionary<string, string> param = new Dictionary<string, string>();
-				param.Add("mid", WelneVia.WelneViaSDKManager.instance.GetMid());
+				param.Add("mid", WelneViaSDKManager.instance.GetMid());
 				param.Add("timestamp", System.DateTime.Now.ToString());
-				WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent (WelneVia.WelneViaMTAManager.MTA_EVENT_TYPE.event1, param);
+				WelneViaSDKManager.instance.ReportCustomKVEvent (WelneViaMTAManager.MTA_EVENT_TYPE.event1, param);
 			}
 			if(GUILayout.Button("MTA null", GUILayout.Width(height * 5), GUILayout.Height(height)))
 			{
-				WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent (WelneVia.WelneViaMTAManager.MTA_EVENT_TYPE.DebugTest, null);
+				WelneViaSDKManager.instance.ReportCustomKVEvent (WelneViaMTAManager.MTA_EVENT_TYPE.DebugTest, null);
 			}
 			GUILayout.Space(height);
 			GUILayout.EndVertical();

@@ -8,7 +8,7 @@ public class PlayerServer : MonoBehaviour
     private static PlayerServer _instance;
     private Action m_func;
     private string m_uuid = string.Empty;
-    private string m_url = "http://172.16.11.80:8080/";
+    private string m_url = Environment.GetEnvironmentVariable("PLAYER_SERVER_URL") ?? "http://172.16.11.80:8080/";
 
     class _playerData
     {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using BrataRen.Framework.Services.StorageSystem;
 using BrataRen.Framework.Context;
 using BrataRen.Bounzy;
 using Entitas;
@@ -61,7 +60,7 @@ public class StoreMenu : MenuSystem.Menu {
             for (int j = 0; j < items.Length; j++) {
                 if (products[i].id == items[j].id) {
                     GameServices.GetAudioService().PlayEffect("purchasesuccessful");
-                    PlayerUtils.EarnCurrency((ulong)items[j].diamonds, Currency.Hard, true);
+                    PlayerUtils.EarnCurrency(items[j].diamonds, Currency.Hard, true);
                     AnalyticsUtils.SendEconEarnEvent("iap", 0, Currency.Hard, items[j].diamonds, null, null);
                     AnalyticsUtils.SendStoreFunnelEvent("success", "store_menu", items[j].id);
                     PlayerUtils.SetDidIAP(true,true);
@@ -166,7 +165,7 @@ public class StoreMenu : MenuSystem.Menu {
         for (int i = 0; i < items.Length; i++) {
             if (items[i].id == product.id) {
                 GameServices.GetAudioService().PlayEffect("purchasesuccessful");
-                PlayerUtils.EarnCurrency((ulong)items[i].diamonds, Currency.Hard, true);
+                PlayerUtils.EarnCurrency(items[i].diamonds, Currency.Hard, true);
                 AnalyticsUtils.SendEconEarnEvent("iap", 0, Currency.Hard, items[i].diamonds, null, null);
                 AnalyticsUtils.SendStoreFunnelEvent("success", "store_menu", items[i].id);
 
@@ -214,7 +213,7 @@ public class StoreMenu : MenuSystem.Menu {
         Debug.Log("buyitem");
 
         if (PlayerUtils.SpendCurency(item.price, Currency.Hard)) {
-            PlayerUtils.EarnCurrency((ulong)item.gold, Currency.Soft, true);
+            PlayerUtils.EarnCurrency(item.gold, Currency.Soft, true);
             AnalyticsUtils.SendEconEarnEvent("convert", 0, Currency.Soft, item.gold, null, null);
             AnalyticsUtils.SendEconSpendEvent("convert", "diamond", 0, Currency.Hard, item.price);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BrataRen.Bounzy;
-using BrataRen.Bounzy.State;
 
 public class StormcallerCollisionController : MonoBehaviour
 {

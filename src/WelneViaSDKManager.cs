@@ -56,7 +56,7 @@ public class WelneViaSDKManager : MonoBehaviour
         }
     }
 
-    public void ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE _event, Dictionary<string, string> dict)
+    public void ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE _event, Dictionary<string, string> dict = null)
     {
         if (Application.platform == RuntimePlatform.Android && mtaManager != null)
         {

@@ -81,6 +81,11 @@ namespace MenuSystem {
         }
 
         public void PopToRoot() {
+            // The root (entrance) menu is shown once; the menu it presented is where navigation starts.
+            Menu root = rootMenu.presentedMenu ?? rootMenu;
+            while (activeMenu != root && activeMenu.presentingMenu != null) {
+                Pop();
+            }
         }
         #endregion
 

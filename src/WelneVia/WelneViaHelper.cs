@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
 using BrataRen.Framework.Services.Advertising;
-using BrataRen.Framework.Services.Payment;
-using BrataRen.Framework.Services.AntiHack;
-using BrataRen.Framework.Services.Iap;
 using UnityEngine.SceneManagement;
-using BrataRen.Bounzy.Presentation;
 using WelneVia;
 
 namespace WelneVia

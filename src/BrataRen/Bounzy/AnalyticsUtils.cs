@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameSparks.Api;
 using WelneVia;
 
 namespace BrataRen.Bounzy
@@ -175,29 +174,29 @@ namespace BrataRen.Bounzy
                 else if (_levelIndex == 20)
                     _event = WelneViaMTAManager.MTA_EVENT_TYPE.event15;
                 if (_event != WelneViaMTAManager.MTA_EVENT_TYPE.none)
-                    WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(_event);
+                    WelneViaSDKManager.instance.ReportCustomKVEvent(_event);
 
                 // event18 with the level is reported on every success, whether or not the level is
                 // a milestone.
                 _event = WelneViaMTAManager.MTA_EVENT_TYPE.event18;
                 var _dic = new Dictionary<string, string>();
                 _dic.Add("level", _levelIndex.ToString());
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(_event, _dic);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(_event, _dic);
                 OutLog.LogNormal("====>>Send Level:" + string.Format("LV_{0}", _levelIndex - 1) + " - " + _data["type"]);
             }
             else
             {
                 //发送mta关卡中游戏打点
                 if (_levelIndex == 1)
-                    WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event4);
+                    WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event4);
                 else if (_levelIndex == 2)
-                    WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event8);
+                    WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event8);
 
                 // For any type other than success, levels 1 and 2 each add one extra event above,
                 // and event17 with the level is reported for every level.
                 var _dic = new Dictionary<string, string>();
                 _dic.Add("level", _levelIndex.ToString());
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event17, _dic);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event17, _dic);
                 OutLog.LogNormal("====>>Send Level:" + string.Format("LV_{0}", _levelIndex) + " - " + _data["type"]);
             }
         }
@@ -214,17 +213,17 @@ namespace BrataRen.Bounzy
             OutLog.LogNormal("====>>Tutorial:" + tutorialStep + " - " + tutorialId);
             //发送mta新手打点
             if (tutorialStep == 1 && tutorialId == "UnderAttackTut")
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event2);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event2);
             if (tutorialStep == 3 && tutorialId == "AimShootTut")
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event3);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event3);
             if (tutorialStep == 8 && tutorialId == "TreasureGain")
             {
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event5);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event5);
                 OutLog.LogNormal("====>>Tutorial:" + tutorialStep + " - " + tutorialId);
             }
             if (tutorialStep == 13 && tutorialId == "CloseAcademy")
             {
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event6);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event6);
                 OutLog.LogNormal("====>>Tutorial:" + tutorialStep + " - " + tutorialId);
             }
             // Step 14 with PlayEnd only logs and reports no platform event.
@@ -234,12 +233,12 @@ namespace BrataRen.Bounzy
             }
             if (tutorialStep == 15 && tutorialId == "OrbGain")
             {
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event9);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event9);
                 OutLog.LogNormal("====>>Tutorial:" + tutorialStep + " - " + tutorialId);
             }
             if (tutorialStep == 22 && tutorialId == "CloseWall")
             {
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event10);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.event10);
                 OutLog.LogNormal("====>>Tutorial:" + tutorialStep + " - " + tutorialId);
             }
             // The funnel event is sent for every step, whether or not a milestone matched above.
@@ -320,9 +319,9 @@ namespace BrataRen.Bounzy
             // Soft maps to PAY_coin, and every other currency, Star included, maps to PAY_gem. The
             // analytics event below likewise labels anything but Soft as diamond.
             if (currency == Currency.Soft)
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.PAY_coin, dic);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.PAY_coin, dic);
             else
-                WelneVia.WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.PAY_gem, dic);
+                WelneViaSDKManager.instance.ReportCustomKVEvent(WelneViaMTAManager.MTA_EVENT_TYPE.PAY_gem, dic);
             // The platform report carries only amount, type and item, while this analytics event
             // also adds currency, item_level and the timestamp.
             SendEvent("econ_spend", new Dictionary<string, string>

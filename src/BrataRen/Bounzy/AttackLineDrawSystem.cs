@@ -42,7 +42,7 @@ namespace BrataRen.Bounzy
 		{
 			foreach (var e in entities)
 			{
-				if (gamePool.gameStatus.value == GameStatus.ENEMIES_ADVANCING)
+				if (gamePool.gameStatus.value == GameStatus.WAITING_INPUT)
 				{
 					if (e.hasFingerDown && e.isOnGUI == false)
 					{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BrataRen.Framework.Services.AudioService;
-using BrataRen.Framework.Services.Data;
 using BrataRen.Framework.Services.Database;
 using MenuSystem;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
 using BrataRen.Framework.Services;
-using BrataRen.Framework.Services.AdManager;
 using BrataRen.Framework.Services.AudioService;
 using BrataRen.Framework.Services.Database;
-using BrataRen.Framework.Services.Tracking;
 using MenuSystem;
 using UnityEngine;
 using UnityEngine.UI;

@@ -30,6 +30,8 @@ namespace BrataRen.Bounzy
             PersistChestState(chestState);
             UiUtils.UpdateTimeContainerContext(true);
             UiUtils.UpdateRemainingTimeContext((int)chestState.remainingTime);
+            chestUnlockCost = Mathf.CeilToInt((this.chestState.remainingTime / 10800) * 30);
+            UiUtils.UpdateChestUnlockCostContext(chestUnlockCost);
 
             if (!status.Equals(ChestStatus.UNLOCKING)) {
                 status = ChestStatus.UNLOCKING;

@@ -44,7 +44,7 @@ namespace BrataRen.Bounzy
 	                });
 					
 					StageUtils.DropChest(0, Random.Range(1, 5), StageUtils.GetStage());
-					pool.chestDroppedEntity.destroy();
+					pool.DestroyEntity(pool.chestDroppedEntity);
 				}
 			}
 		}

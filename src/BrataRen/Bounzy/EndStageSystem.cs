@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using BrataRen.Framework;
-using BrataRen.Framework.Operations;
 using BrataRen.Framework.Services;
 using UnityEngine;
 

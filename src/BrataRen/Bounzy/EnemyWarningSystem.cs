@@ -50,9 +50,9 @@ namespace BrataRen.Bounzy
                                                     + new Vector3(0, 0.25f, 0);
                         FloatingTextManager.CreateFloatingText (ScriptLocalization.Get("key_InGameWarning"),
                             spawnPosition, 1.5f, 40, 1.2f, new Vector2(180, 180), Color.red, Color.white, fontSize:30,
-                            alignment: TextAlignmentOptions.Center, spawnType: null, scaleType: null,
-                            isJapaneseOrChinese: isJapaneseOrChinese,
-                            interval: 0.2f);
+                            alignment: TextAlignmentOptions.Center, fontToUse: null, parent: null,
+                            isCJK: isJapaneseOrChinese,
+                            delay: 0.2f);
                     }
                     if (nodeEntity != null && nodeEntity.isEnemyWarning && nodeEntity.hasEnemy && !nodeEntity.isHitWall) {
                         lastEnemyType = nodeEntity.enemy.data.type;

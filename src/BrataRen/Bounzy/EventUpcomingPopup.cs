@@ -1,4 +1,3 @@
-using Dhelpers;
 using BrataRen.Framework.Services;
 using MenuSystem;
 using System;

@@ -1,4 +1,3 @@
-using Dhelpers;
 using BrataRen.Framework.Services;
 using BrataRen.Framework.Services.SocialNetwork.Facebook;
 using MenuSystem;

@@ -1,4 +1,3 @@
-using BrataRen.Framework.Services.FacebookService;
 using UnityEngine.UI;
 using UnityEngine;
 using MenuSystem;

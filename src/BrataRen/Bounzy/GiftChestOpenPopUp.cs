@@ -93,8 +93,8 @@ namespace BrataRen.Bounzy
             FBFriend friend = GameServices.GetFacebookService().GetChestGiftedByFriend();
             SetFriendDetails(friend);
             GameServices.GetAudioService().PlayEffect("chestdropped");
-            PlayerUtils.EarnCurrency(c.softCurrency);
-            AnalyticsUtils.SendChestOpenEvent("gift", c.softCurrency);
+            PlayerUtils.EarnCurrency(c.softCurrency, Currency.Soft);
+            AnalyticsUtils.SendChestOpenEvent("gift", c.softCurrency, 0, 0, 0, UnitType.Frontline);
             AnalyticsUtils.SendEconEarnEvent("gift", c.earnedStage, Currency.Soft, c.softCurrency);
 
             UiUtils.UpdateChestOpenPopupContext(c.softCurrency);

@@ -129,7 +129,7 @@ namespace BrataRen.Bounzy
 							entity.isDead = true;
 							if(GameManager.Instance.IsEnemyType(entity.creationIndex, ConstData.enemyType.et_huoyuansu) && !GameManager.Instance.AllInType(ConstData.enemyType.et_huoyuansu))
 							{
-								GameManager.Instance.RangeAttack(entity);
+								GameManager.Instance.RangeAttack(entity, entity.enemy.data.damage);
 							}
 							List<int> removeUnHitList = GameManager.Instance.CheckRemoveUnHit(entity.creationIndex);
 							if(removeUnHitList != null && removeUnHitList.Count > 0)

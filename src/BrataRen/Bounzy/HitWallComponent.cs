@@ -2,7 +2,6 @@ using Entitas;
 using System;
 using Random = UnityEngine.Random;
 
-using BrataRen.Framework.LeanTween;
 using BrataRen.Framework.Services.AudioService;
 
 namespace BrataRen.Bounzy {

@@ -19,7 +19,7 @@ namespace BrataRen.Bounzy
         {
             foreach (Entity entity in entities)
             {
-                if (entity.gameStatus.value == GameStatus.STARTING || entity.gameStatus.value == GameStatus.GAME_OVER)
+                if (entity.gameStatus.value == GameStatus.PLAYER_START_ATTACK || entity.gameStatus.value == GameStatus.GAME_OVER)
                     Disable();
             }
         }

@@ -21,7 +21,7 @@ namespace BrataRen.Bounzy
 		private void Start () {
 
 			OkButtonStage.onClick.AddListener (onOkButtonClicked);
-			CancelButtonStage.onClick.AddListener(onOkButtonClicked);
+			CancelButtonStage.onClick.AddListener(() => _menuManager.Pop());
 
 		}
 			

@@ -1,5 +1,4 @@
 using Entitas;
-using BrataRen.Framework.Services.SceneService;
 using UnityEngine;
 
 namespace BrataRen.Bounzy
@@ -34,7 +33,7 @@ namespace BrataRen.Bounzy
 					pool.lastHit.time -= timer;
 				}
 			}
-			else if(pool.gameStatus.value == GameStatus.STARTING)
+			else if(pool.gameStatus.value == GameStatus.PLAYER_START_ATTACK)
 			{
 				pool.lastHit.time = 4;
 				showEndAttack = false;

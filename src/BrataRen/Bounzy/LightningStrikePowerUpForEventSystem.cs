@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using BrataRen.Bounzy;
-using BrataRen.Bounzy.UI;
-using BrataRen.Bounzy.UI.Input;
 using BrataRen.Framework.Bridge;
 using BrataRen.Framework.Context;
 using BrataRen.Framework.Services.AudioService;
@@ -42,7 +40,7 @@ namespace BrataRen.Bounzy
         {
 
             particles = new List<GameObject>();
-            game = (GameData)Context.Context.GetInstance().GetData("game_context", "game_data");
+            game = (GameData)BrataRen.Framework.Context.Context.GetInstance().GetData("game_context", "game_data");
             heroAnim = GameObject.FindGameObjectWithTag("Hero").GetComponent<Animator>();
 
             EventBridge<GameEvent>.AddListener(GameEvent.END, OnEndGame);

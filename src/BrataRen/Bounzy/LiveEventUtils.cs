@@ -223,11 +223,11 @@ namespace BrataRen.Bounzy
         {
             if (time.TotalHours > 1)
             {
-                return String.Format("{0:0}:{1:0}", Math.Floor(time.TotalHours), time.Minutes);
+                return String.Format("{0:0}:{1:00}", Math.Floor(time.TotalHours), time.Minutes);
             }
             else
             {
-                return String.Format("{0:0}:{1:0}", time.Minutes, time.Seconds);
+                return String.Format("{0:0}:{1:00}", time.Minutes, time.Seconds);
             }
         }
     }

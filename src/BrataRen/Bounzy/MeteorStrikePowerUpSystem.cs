@@ -1,9 +1,7 @@
-using BrataRen.Bounzy.UI;
 using System;
 using System.Collections.Generic;
 using Entitas;
 using BrataRen.Bounzy;
-using BrataRen.Bounzy.UI.Input;
 using BrataRen.Framework.Bridge;
 using BrataRen.Framework.Context;
 using BrataRen.Framework.SceneAttach;
@@ -40,7 +38,7 @@ namespace BrataRen.Bounzy
         {
 
             particles = new List<GameObject>();
-            game = (GameData)Context.Context.GetInstance().GetData("game_context", "game_data");
+            game = (GameData)BrataRen.Framework.Context.Context.GetInstance().GetData("game_context", "game_data");
             heroAnim = GameObject.FindGameObjectWithTag("Hero").GetComponent<Animator>();
 
             EventBridge<GameEvent>.AddListener(GameEvent.END, OnEndGame);

@@ -1,5 +1,4 @@
 using System.IO;
-using BrataRen.Bounzy.Tournament;
 using Newtonsoft.Json;
 using UnityEngine;
 

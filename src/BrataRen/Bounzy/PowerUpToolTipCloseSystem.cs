@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using BrataRen.Bounzy.UI.Input;
 using UnityEngine;
 
 namespace BrataRen.Bounzy

@@ -118,7 +118,7 @@ namespace BrataRen.Bounzy {
 			yield return new WaitForSeconds(0.5f - (Time.time - menuLoadTime));
 			yield return StartCoroutine (FocusMapToPlayer ());
 			if (sagaMap.PlayerReachedTopOfMap) {
-				topRegionClouds.StartAnimateCloudsOut (0.5f);
+				topRegionClouds.StartAnimateCloudsOut (0.5f, null);
 				GameServices.GetAudioService().PlayEffect("cloudssuccess");
 				yield return new WaitForSeconds (0.5f);
 			}

@@ -51,7 +51,7 @@ namespace BrataRen.Bounzy
             switch (sharetype)
             {
                 case "academy":
-                    AcademyPopupShareImage pfab = ShareImageFactory.Instance.Get<AcademyPopupShareImage>()[0];
+                    AcademyPopupShareImage pfab = (AcademyPopupShareImage)ShareImageFactory.Instance.Get<AcademyPopupShareImage>()[0];
                     availableShareImages = new List<ShareImage>();
                     for (int i = 0; i < unlockedHeroUnits.Length; i++)
                     {

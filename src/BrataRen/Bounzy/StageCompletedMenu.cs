@@ -1,6 +1,5 @@
 using BrataRen.Bounzy;
 using BrataRen.Framework.Services.AudioService;
-using BrataRen.Framework.Services.Chest;
 using BrataRen.Framework.Services.Database;
 using MenuSystem;
 using System;

@@ -1,6 +1,5 @@
 using Entitas;
 using BrataRen.Framework;
-using BrataRen.Framework.Operations;
 using BrataRen.Framework.Services;
 using UnityEngine;
 

@@ -1,9 +1,4 @@
-using ArabicSupport;
-using Bounzy.Framework;
-using Bounzy.Framework.Sound;
 using Entitas;
-using BrataRen.Bounzy.Pages;
-using BrataRen.Bounzy.UI;
 using System;
 using UnityEngine;
 namespace BrataRen.Bounzy

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using Entitas;
-using BrataRen.Bounzy.Components;
-using BrataRen.Bounzy.Pages;
-using BrataRen.Dungeon.Json;
 using BrataRen.Framework.Services;
 
 namespace BrataRen.Bounzy
 {
     public partial class StoreSystem : IReactiveSystem, IInitializeSystem
     {
+        // No store component exists and nothing creates this system, so its trigger matches nothing.
+        public TriggerOnEvent trigger { get { return default(TriggerOnEvent); } }
+
         #region IInitializeSystem implementation
 
         public void Initialize()

@@ -4,7 +4,6 @@ using MenuSystem;
 using TMPro;
 using UnityEngine.UI;
 using BrataRen.Framework.Services;
-using BrataRen.Framework.Services.StorageSystem;
 namespace BrataRen.Bounzy {
     public class TournamentInfoPopup : Menu {
         public Button CloseTournamentInfo;

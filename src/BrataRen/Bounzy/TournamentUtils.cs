@@ -1,7 +1,6 @@
 using System;
 
 using GameSparks.Core;
-using GameSparks.RT;
 using System.Timers;
 
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BrataRen.Bounzy.State;
 
 namespace BrataRen.Bounzy
 {
@@ -332,6 +331,8 @@ namespace BrataRen.Bounzy
                     Main.GetInstance().menuManager.PopToRoot();
                     Main.GetInstance().menuManager.PresentMenu(MenuSystem.MenuType.Wall);
                 }
+                AddTicket("wall");
+            }
                 else if (tutorial.id.Equals("BacklineUpgrade3"))
                 {
                     AddTicket("second_unit_upgrade");
@@ -340,8 +341,6 @@ namespace BrataRen.Bounzy
                 {
                     AddTicket("first_unit_upgrade");
                 }
-                AddTicket("wall");
-            }
             while (!finishTutorial)
             {
                 yield return null;

@@ -22,7 +22,7 @@ namespace BrataRen.Bounzy
 
         public void Execute (List<Entity> entities)
         {
-            if (pool.commanderEntity != null && pool.commanderEntity.health.value > 0 && pool.gameStatus.value == GameStatus.PLAYER_WAITING) {
+            if (pool.commanderEntity != null && pool.commanderEntity.health.value > 0 && pool.gameStatus.value == GameStatus.WAITING_INPUT) {
                 Entity[] tutorialEntities = pool.GetEntities(GameMatcher.Tutorial);
 
                 foreach (Entity tutorialEntity in tutorialEntities) {

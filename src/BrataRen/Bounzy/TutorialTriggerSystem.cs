@@ -23,7 +23,7 @@ namespace BrataRen.Bounzy
 
             switch (gameStatus) 
             {
-                case GameStatus.PLAYER_WAITING:
+                case GameStatus.WAITING_INPUT:
 
                     if (StageUtils.GetStage() == PowerUpFactory.Instance.GetPowerUpUnlockStage(0))
                     {

@@ -3,7 +3,6 @@ using BrataRen.DataBinding.Core;
 using BrataRen.Framework.Services;
 using BrataRen.Framework.Services.AudioService;
 using System;
-using BrataRen.Framework.Util;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 

@@ -23,7 +23,7 @@ namespace BrataRen.Bounzy
 			{
 				UpgradeInfo info = HeroUnitUtils.CanUpgradeHeroUnit(frontlines[i]);
 
-				if(info == UpgradeInfo.Can)
+				if(info == UpgradeInfo.AVAILABLE)
 				{
 					return true;
 				}
@@ -33,7 +33,7 @@ namespace BrataRen.Bounzy
 			{
 				UpgradeInfo info = HeroUnitUtils.CanUpgradeHeroUnit(backsides[i]);
 				
-				if(info == UpgradeInfo.Can)
+				if(info == UpgradeInfo.AVAILABLE)
 				{
 					return true;
 				}

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace BrataRen.Bounzy
 {
-	public interface IViewController {
-		GameObject gameObject { get; }
-	}
 
 	public class ViewController : MonoBehaviour, IViewController {
 

@@ -1,10 +1,5 @@
 using System.Collections.Generic;
-using ArabicSupport;
-using DG.Tweening;
 using Entitas;
-using BrataRen.Bounzy.Components;
-using BrataRen.Bounzy.Systems;
-using BrataRen.Bounzy.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +7,8 @@ namespace BrataRen.DungeonRaiders.Shopping
 {
     public partial class StoreViewSystem : IReactiveSystem, IInitializeSystem
     {
+        // No store component exists and nothing creates this system, so its trigger matches nothing.
+        public TriggerOnEvent trigger { get { return default(TriggerOnEvent); } }
 
         public void Initialize()
         {

@@ -74,6 +74,14 @@ namespace BrataRen.Framework.Services.Advertising
         
         /// Extra network specific data
         public Dictionary<string, object> networkData { get; internal set; }
+
+        /// <summary>
+        /// Data for an ad action that finished without network details.
+        /// </summary>
+        public static AdEventData CreateCompletedEventData()
+        {
+            return new AdEventData();
+        }
     }
 
     /// <summary>

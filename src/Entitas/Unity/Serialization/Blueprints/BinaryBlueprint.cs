@@ -3,6 +3,7 @@
  * entity or blueprint into blueprintData. Deserialize rebuilds the blueprint and copies its name
  * onto the asset, so the asset name and the stored blueprint name stay in step.
  */
+#pragma warning disable SYSLIB0011 // BinaryFormatter is obsolete on .NET; this unused asset class keeps it
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Entitas.Serialization.Blueprints;

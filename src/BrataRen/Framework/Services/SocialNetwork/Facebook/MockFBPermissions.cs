@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using BrataRen.Framework.SceneAttach;
@@ -15,6 +16,7 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
         {
             _successCallback = success;
             _failureCallback = failure;
+            Permissions.granted = Permissions.granted.Union(scope).ToArray();
 
             AuthCallback();
         }
@@ -37,6 +39,7 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
         {
             _successCallback = success;
             _failureCallback = failure;
+            Permissions.granted = Permissions.granted.Union(scope).ToArray();
 
             AuthCallback();
         }
@@ -55,6 +58,8 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
 
         private readonly Action<string[]> _successCallback;
 
+        internal static string[] granted = new string[0];
+
         public Permissions(Action<string[]> success, Action failure)
         {
             _successCallback = success;
@@ -65,7 +70,7 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
 
         private void Callback()
         {
-            var permissions = new string[0];
+            var permissions = granted;
 
             _successCallback(permissions);
             return;

@@ -6,8 +6,6 @@
 using System;
 
 using GameSparks.Core;
-using GameSparks.Api.Responses;
-using GameSparks.Api.Messages;
 
 namespace BrataRen.Framework.Services.GameBackend.Authentication.Mock
 {

@@ -1,0 +1,10 @@
+/*
+ * Where on the screen a banner ad is placed.
+ */
+namespace BrataRen.Framework.Services.Advertising
+{
+    public enum BannerPosition
+    {
+        BottomCenter
+    }
+}

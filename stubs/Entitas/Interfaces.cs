@@ -1,0 +1,11 @@
+// Stands in for the Entitas core marker interfaces that src/Entitas/Interfaces*.cs name but do not declare.
+namespace Entitas {
+    public interface IComponent {
+    }
+
+    public interface ISystem {
+    }
+
+    public interface INoneOfMatcher : ICompoundMatcher, IMatcher {
+    }
+}

@@ -22,10 +22,7 @@ namespace Game.Tests
 
 		static void Start()
 		{
-			Engine.ResetWorld();
-			ServiceLocator._instance = null;
-			Host.Scene.Build();
-			Engine.Frames(3);
+			Session.Start(Engine.PrefsFolder);
 		}
 
 		static JToken Json(string path)

@@ -14,10 +14,7 @@ namespace Game.Tests
 		// Starts the game as a fresh process would: a new scene and services booted again.
 		static void Start()
 		{
-			Engine.ResetWorld();
-			ServiceLocator._instance = null;
-			Host.Scene.Build();
-			Engine.Frames(3);
+			Session.Start(Engine.PrefsFolder);
 		}
 
 		[Fact]

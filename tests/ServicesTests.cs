@@ -17,10 +17,7 @@ namespace Game.Tests
 	{
 		static void Boot()
 		{
-			GameServerStandIn.Start();
-			Engine.ResetWorld();
-			Host.Scene.Build();
-			Engine.Frames(3);
+			Session.Start();
 		}
 
 		// Runs frames until the condition holds (HTTP answers come from another thread).

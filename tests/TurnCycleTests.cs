@@ -15,10 +15,7 @@ namespace Game.Tests
 	{
 		static void Boot()
 		{
-			GameServerStandIn.Start();
-			Engine.ResetWorld();
-			Host.Scene.Build();
-			Engine.Frames(3);
+			Session.Start();
 		}
 
 		[Fact]

@@ -28,9 +28,11 @@ namespace Host
 					case "wait": Engine.Wait(Num(words[1])); break;
 					case "click": Click(words[1], words.Skip(2).ToArray()); break;
 					case "button": Button(words[1]); break;
+					case "type": TypeText(words[1], string.Join(" ", words.Skip(2))); break;
 					case "touch": Touch(words[1], new Vector2(Num(words[2]), Num(words[3]))); break;
 					case "key": Input.StandInPressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); Engine.Frame(); break;
 					case "collide": Collide(words[1], words[2]); break;
+					case "pause": Engine.Pause(words[1] == "on"); Engine.Frame(); break;
 					case "screen": Screen(output); break;
 					case "quit": return false;
 					default: output.WriteLine("? unknown command: " + words[0]); break;
@@ -45,10 +47,12 @@ namespace Host
 
 		static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-		/// <summary>The active component of the named class: the one a player can see and press.</summary>
+		/// <summary>The active component of the named class ("Object/Class": the one on that object): the one a player can see and press.</summary>
 		static Component Active(string cls)
 		{
-			var found = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == cls).ToList();
+			var slash = cls.LastIndexOf('/');
+			var found = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == cls.Substring(slash + 1)
+				&& (slash < 0 || c.gameObject.name == cls.Substring(0, slash))).ToList();
 			return found.FirstOrDefault(c => c.isActiveAndEnabled) ?? found.FirstOrDefault()
 				?? throw new ArgumentException("no " + cls + " in the scene");
 		}
@@ -68,6 +72,13 @@ namespace Host
 		{
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(string)) return s;
+			// A UI pointer event (an IPointerDownHandler's argument) at the screen point "X,Y", as the event system sends it.
+			if (t == typeof(UnityEngine.EventSystems.PointerEventData))
+			{
+				var xy = s.Split(',');
+				var point = new Vector2(Num(xy[0]), Num(xy[1]));
+				return new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = point, pressPosition = point };
+			}
 			return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
@@ -77,7 +88,19 @@ namespace Host
 			var (cls, name) = Split(target);
 			var c = Active(cls);
 			var button = (UnityEngine.UI.Button)Field(c.GetType(), name).GetValue(c);
+			// Of several (list rows), the one whose button shows.
+			button = UnityEngine.Object.FindObjectsOfType(c.GetType()).Cast<Component>().Where(x => ((Behaviour)x).isActiveAndEnabled && (!cls.Contains('/') || x.gameObject.name == c.gameObject.name))
+				.Select(x => (UnityEngine.UI.Button)Field(x.GetType(), name).GetValue(x)).FirstOrDefault(b => b != null && b.isActiveAndEnabled) ?? button;
 			button.onClick.Invoke();
+			Engine.Frame();
+		}
+
+		// Typing into a text input field (TMP_InputField) of the active component.
+		static void TypeText(string target, string text)
+		{
+			var (cls, name) = Split(target);
+			var c = Active(cls);
+			((TMPro.TMP_InputField)Field(c.GetType(), name).GetValue(c)).text = text;
 			Engine.Frame();
 		}
 
@@ -113,10 +136,14 @@ namespace Host
 			Engine.Frame();
 		}
 
+		// "Name#n": the n-th active object of that name (pooled copies share one name); "Name": the first.
 		static GameObject Find(string name)
 		{
+			var hash = name.LastIndexOf('#');
+			var n = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 1;
+			name = hash > 0 ? name.Substring(0, hash) : name;
 			return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-				.FirstOrDefault(g => g.activeInHierarchy && g.name == name) ?? throw new ArgumentException("no active " + name);
+				.Where(g => g.activeInHierarchy && g.name == name).Skip(n - 1).FirstOrDefault() ?? throw new ArgumentException("no active " + name);
 		}
 
 		static void Contact(GameObject self, GameObject other)

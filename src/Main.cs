@@ -58,10 +58,10 @@ public class Main : MonoBehaviour
         GameServices.Initialize();
         TableManager.InitTableData();
         LocalizationManager.CurrentLanguage = "Chinese";
-        InitializeGame();
-
         GameServices.GetLiveEventService().OnEventLoaded += OnGetLiveEventSuccess;
         GameServices.GetLiveEventService().OnEventFailedToLoad += OnGetLiveEventFailed;
+        InitializeGame();
+
         UiUtils.ToggleLiveEventBackground(false);
 
         GameManager.Instance.init();

@@ -75,6 +75,7 @@ internal class NotificationProvider : INotification, IProvider
 
     private void CancelAll()
     {
+        Area730.Notifications.AndroidNotifications.clearAll();
     }
 
     public void Destroy()

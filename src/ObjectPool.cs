@@ -4,7 +4,7 @@
  * which the caller activates, and makes a new one when all are out and the key may grow.
  * ReturnObject deactivates a copy and puts it back under the parent. A copy that was deactivated
  * without being returned (the game switches off the parent's children when it ends) is taken back
- * when no returned copy is left.
+ * when no returned copy is left and the key may not grow (a handed-out copy may wait inactive).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -63,14 +63,14 @@ public class ObjectPool
 		entry.objects.RemoveAll(o => o == null);
 
 		GameObject result = entry.objects.Find(o => !inUse.Contains(o));
-		if (result == null)
-		{
-			result = entry.objects.Find(o => !o.activeSelf);
-		}
 		if (result == null && entry.canGrow)
 		{
 			result = CreateObject(entry);
 			entry.objects.Add(result);
+		}
+		if (result == null)
+		{
+			result = entry.objects.Find(o => !o.activeSelf);
 		}
 		if (result != null)
 		{

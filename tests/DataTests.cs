@@ -37,7 +37,7 @@ namespace Game.Tests
 			Engine.PrefsFolder = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
 			try
 			{
-				Start();
+				Session.Start();  // a new folder set after the last start's objects saved into theirs
 				GameData game = PlayerUtils.GetGame();
 				Assert.Equal(1, game.player.stageLevel);
 				Assert.Equal(1, game.player.commander.level);

@@ -23,10 +23,20 @@ namespace Game.Tests
 		/// <summary>Starts the game on the given PlayerPrefs folder (a new one when null): a new or a returning player.</summary>
 		public static string Start(string prefsFolder = null)
 		{
-			Engine.PrefsFolder = prefsFolder ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			StandIns.GameServerStandIn.Start();
-			Engine.ResetWorld();
+			Engine.ResetWorld();  // the last start's objects save as they go, into their own folder
+			Engine.PrefsFolder = prefsFolder ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			ServiceLocator._instance = null;
+			// A new process: no game data or tutorial triggers left from the last start.
+			BrataRen.Framework.Context.Context.Destroy();
+			BrataRen.Bounzy.TutorialController.context.activeTriggers.Clear();
+			typeof(BrataRen.Bounzy.TutorialContext).GetField("OnTriggerAdd", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(BrataRen.Bounzy.TutorialController.context, null);
+			// The "ui" context registry holds the scene's contexts: a new process starts without one.
+			typeof(BrataRen.DataBinding.Core.ContextManager).GetField("contextManager", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+			// Nor listeners of the game's static events left by the last start's (destroyed) menus.
+			foreach (var e in typeof(BrataRen.Bounzy.GameEvents).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+				if (typeof(Delegate).IsAssignableFrom(e.FieldType))
+					e.SetValue(null, null);
 			lock (log) log.Clear();
 			Host.Scene.Build();
 			Engine.Frames(3);

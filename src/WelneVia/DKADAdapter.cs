@@ -68,6 +68,7 @@ namespace WelneVia
             FireListeners(AdEvent.REWARDED_SHOWN, null);
             OutLog.LogError("====>>Call AD Function");
             WelneViaHelper.callPlatformFunc("ad", "video");
+            WelneViaSDKManager.instance.ShowVideoAd(watched => { if (watched) sendReward(); });
         }
 
         public bool IsRewardedVideoLoaded(string infoId)

@@ -148,11 +148,14 @@ namespace Entitas {
             }
             _collector.ClearCollectedEntities();
             if (_buffer.Count != 0) {
-                _subsystem.Execute(_buffer);
-                foreach (var entity in _buffer) {
-                    entity.Release(this);
+                try {
+                    _subsystem.Execute(_buffer);
+                } finally {
+                    foreach (var entity in _buffer) {
+                        entity.Release(this);
+                    }
+                    _buffer.Clear();
                 }
-                _buffer.Clear();
             }
         }
 

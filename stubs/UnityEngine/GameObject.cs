@@ -218,16 +218,15 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
+		// The object it is called on is always searched (as Unity documents); inactive children only when asked.
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
-			if (!includeInactive && !ActiveInTree)
-				return null;
 			Component c = GetComponent(type);
 			if (c != null)
 				return c;
 			foreach (Transform child in _transform._children)
 			{
-				c = child._gameObject.GetComponentInChildren(type, includeInactive);
+				c = !includeInactive && !child._gameObject.ActiveInTree ? null : child._gameObject.GetComponentInChildren(type, includeInactive);
 				if (c != null)
 					return c;
 			}

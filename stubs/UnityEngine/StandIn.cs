@@ -303,6 +303,8 @@ namespace UnityEngine.StandIn
 			Track(c);
 			if (c._gameObject.activeInHierarchy)
 				Wake(c);
+			else
+				Placeholders.Fill(c);  // an inactive object's serialized fields are there before its Awake, as in a loaded scene
 		}
 
 		static void Wake(Component c)

@@ -100,7 +100,7 @@ namespace BrataRen.Bounzy
             player.commander.wall.price += (save.wallTier - 1) * player.commander.wall.priceGainPerLevel;
 
             player.commander.magicWell.currentTier = save.magicWellTier;
-            player.commander.magicWell.price += (save.magicWellTier - 1) * player.commander.magicWell.priceGainPerLevel;
+            player.commander.magicWell.price += (Mathf.Max(save.magicWellTier, 1) - 1) * player.commander.magicWell.priceGainPerLevel;
 
             player.commander.units = new System.Collections.Generic.List<UnitData>();
             player.chests = new System.Collections.Generic.List<ChestData>();

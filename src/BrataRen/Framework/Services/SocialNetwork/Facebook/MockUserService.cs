@@ -49,7 +49,7 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
 
         private void Callback()
         {
-            FBUser self = new FBUser { Id = "1", Name = "User_1", RawData = "somedata" };
+            FBUser self = new FBUser { Id = "1", Name = "User_1", RawData = "{\"id\":\"1\",\"name\":\"User_1\"}" };
 
             _successCallback(self);
 

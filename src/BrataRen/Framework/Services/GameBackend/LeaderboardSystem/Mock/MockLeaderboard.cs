@@ -1,7 +1,9 @@
 using BrataRen.Framework.Services.GameBackend.Social;
 
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using BrataRen.Framework.SceneAttach;
 
 
 
@@ -85,7 +87,14 @@ namespace BrataRen.Framework.Services.GameBackend.LeaderboardSystem.Mock
             Rankings.Add(forthPlayerRanking);
             Rankings.Add(_currentPlayersRanking);
 
-            onSuccess();
+            // The answer comes after a round trip, as the server's does: callers start listening after they ask.
+            SceneAttachment.AttachCoroutine(AnswerLater(onSuccess));
+		}
+
+		private static IEnumerator AnswerLater(Action onSuccess)
+		{
+			yield return new UnityEngine.WaitForSeconds(0.5f);
+			onSuccess();
 		}
 		
 		//------------------------------------------------------------------------

@@ -7,6 +7,7 @@ public class NativeReviewRequest
 {
   public static void RequestReview()
   {
-
+    if (Application.platform == RuntimePlatform.Android)
+      Application.OpenURL("market://details?id=" + Application.identifier);
   }
 }

@@ -203,6 +203,7 @@ namespace Game.Tests
 			Session.Run("pause off");
 			Assert.Empty(AndroidNotifications.Scheduled);
 			Assert.True(GameServices.GetReviewRequestService().DidAskForReview());
+			Assert.Contains("Application.OpenURL: market://details?id=" + Device.PackageName, Session.Log);
 
 			// Analytics reach the service and the MTA SDK on the device.
 			int asked = Device.Asked.Count;

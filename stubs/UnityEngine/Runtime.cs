@@ -128,6 +128,7 @@ namespace UnityEngine
 
 		public static string version { get { return Setting("version", "1.0"); } }
 		public static string productName { get { return Setting("productName", "Game"); } }
+		public static string identifier { get { return StandIns.Device.PackageName; } }
 
 		// Optional player settings in Resources/ProjectSettings.json (the same file that holds the layers).
 		static string Setting(string key, string fallback)

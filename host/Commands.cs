@@ -26,7 +26,7 @@ namespace Host
 				{
 					case "frames": Engine.Frames(int.Parse(words[1])); break;
 					case "wait": Engine.Wait(Num(words[1])); break;
-					case "click": Click(words[1], words.Skip(2).ToArray()); break;
+					case "click": Click(words[1], words.Skip(2).ToArray(), output); break;
 					case "button": Button(words[1]); break;
 					case "type": TypeText(words[1], string.Join(" ", words.Skip(2))); break;
 					case "touch": Touch(words[1], new Vector2(Num(words[2]), Num(words[3]))); break;
@@ -57,11 +57,17 @@ namespace Host
 				?? throw new ArgumentException("no " + cls + " in the scene");
 		}
 
-		// An editor-wired button handler: a public method of the active component.
-		static void Click(string target, string[] args)
+		// A button handler of the active component: an editor-wired public one, or a code-wired private one.
+		static void Click(string target, string[] args, TextWriter output)
 		{
 			var (cls, name) = Split(target);
 			var c = Active(cls);
+			// The device SDK's callback receiver: only the device sends it its answers, never a player's tap.
+			if (c.gameObject.name == StandIns.Device.Receiver)
+			{
+				output.WriteLine("! " + target + ": the device SDK's callbacks are the device's to call, not a player's");
+				return;
+			}
 			var m = c.GetType().GetMethods(Any).First(x => x.Name == name && x.GetParameters().Length == args.Length);
 			var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
 			m.Invoke(c, values);

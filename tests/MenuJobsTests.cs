@@ -173,6 +173,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void StageThreeReturnEndsOnTheWallTutorialWithNoSaleOfferLeftOpen()
+		{
+			// The sale offer, not seen yet, is presented as the main menu appears; the wall tutorial pops it at once.
+			Returning(level: 3, gold: 0, tutorialsDone: false, saved: () => GameServices.GetDB().SetBool("player_sale_pro", false));
+			var offer = Object.FindObjectOfType<MenuManager>().GetComponentInChildren<SaleStorePro>(true).gameObject;
+			Assert.Equal(MenuType.Wall, Active());
+			Assert.False(offer.activeSelf);
+			Session.Run("click WallMenu.onCloseWallMenuButtonClicked", "wait 1", "key Escape", "key Escape");
+			Assert.Equal(MenuType.Main, Active());
+			Assert.False(offer.activeSelf);
+		}
+
+		[Fact]
 		public void SmallScreensShowTheBuildAndNineCornerTapsTheUserId()
 		{
 			Returning(level: 2, gold: 0);

@@ -83,6 +83,11 @@ namespace MenuSystem {
         public void PopToRoot() {
             // The root (entrance) menu is shown once; the menu it presented is where navigation starts.
             Menu root = rootMenu.presentedMenu ?? rootMenu;
+            if (activeMenu != root) {
+                // A presentation still waiting for its frame is popped here: it must not show afterwards.
+                StopAllCoroutines();
+                isPresenting = false;
+            }
             while (activeMenu != root && activeMenu.presentingMenu != null) {
                 Pop();
             }

@@ -25,6 +25,7 @@ namespace BrataRen.Framework.Services.StoreSystem
 
         public void Start()
         {
+            FetchProducts(delegate { });
         }
 
         public void Destroy()

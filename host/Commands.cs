@@ -33,6 +33,7 @@ namespace Host
 					case "key": Input.StandInPressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); Engine.Frame(); break;
 					case "collide": Collide(words[1], words[2]); break;
 					case "pause": Engine.Pause(words[1] == "on"); Engine.Frame(); break;
+					case "gui": Gui(words[1], string.Join(" ", words.Skip(2)), output); break;
 					case "screen": Screen(output); break;
 					case "quit": return false;
 					default: output.WriteLine("? unknown command: " + words[0]); break;
@@ -173,6 +174,20 @@ namespace Host
 				Dump(child, path.Length == 0 ? child.NodeId : path + "." + child.NodeId, output);
 		}
 
+		// The immediate-mode GUI (the debug console): "press TEXT", "type TEXT" (into a field), "pick TEXT" (a grid entry),
+		// each optionally "after LABEL": the first such control after the one showing LABEL. The pass that takes it, then
+		// one that draws what it did (as Unity repaints after an input event).
+		static void Gui(string what, string rest, TextWriter output)
+		{
+			var at = rest.LastIndexOf(" after ");
+			var kind = what == "press" ? "button" : what == "type" ? "field" : what == "pick" ? "grid" : throw new ArgumentException("gui press|type|pick");
+			GUI.StandInInput(kind, at < 0 ? rest : rest.Substring(0, at), at < 0 ? null : rest.Substring(at + 7));
+			Engine.Frame();
+			if (GUI.StandInInputMissed)
+				output.WriteLine("? no " + kind + " for: " + rest);
+			Engine.Frame();
+		}
+
 		// The stand-in's plain rendering: the open menus, the "ui" context's values, and the texts shown.
 		static void Screen(TextWriter output)
 		{
@@ -186,6 +201,8 @@ namespace Host
 				output.WriteLine("text " + text.name + ": " + text.text);
 			foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
 				output.WriteLine("text " + text.name + ": " + text.text);
+			foreach (var (kind, text) in GUI.StandInControls)
+				output.WriteLine("gui " + kind + ": " + text);
 		}
 	}
 }

@@ -194,6 +194,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DebugBuildShowsFpsAndTheLogConsoleSetsGold()
+		{
+			// The device reports a debug build when asked at the start (GameManager.Awake).
+			System.Environment.SetEnvironmentVariable("DEVICE_DEBUG", "1");
+			try { Returning(level: 2, gold: 0); }
+			finally { System.Environment.SetEnvironmentVariable("DEVICE_DEBUG", null); }
+			var screen = Session.Run("gui press O", "screen");
+			Assert.Contains("text m_text: FPS = ", screen);
+			Assert.Contains("gui window: View Log", screen);
+			Assert.Contains("gui label: Begin to collect log:", screen);
+			Session.Run("gui pick Config", "gui type 5000 after 金币数量", "gui press 修改 after 金币数量");
+			Assert.Equal(5000, Saved().softCurrency);
+		}
+
+		[Fact]
 		public void UpgradeRulesFollowCommanderLevelGoldAndTickets()
 		{
 			Returning(level: 2, gold: 59);

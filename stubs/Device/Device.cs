@@ -61,7 +61,8 @@ namespace StandIns
 				case "getPackageManager":
 					return new JavaObject(PackageManagerCall, null);
 				case "isDebug":
-					return false;
+					// A debug build when the setting DEVICE_DEBUG is 1; unset, a release build.
+					return Environment.GetEnvironmentVariable("DEVICE_DEBUG") == "1";
 				case "GetMid":
 					return mid;
 				case "isAd_videoReady":

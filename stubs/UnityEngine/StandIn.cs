@@ -17,6 +17,7 @@
 //   Input.StandInPressKey(KeyCode)            GetKeyDown/GetKey true during the next frame, GetKeyUp the frame after
 //   Input.StandInSetMouse(bool down, Vector2) button 0 held or released at a screen position; GetMouseButtonDown /
 //                                             GetMouseButtonUp are true during the next frame; touchCount follows it
+//   GUI.StandInInput(kind, text, after)       a button pressed, text typed or a grid entry picked on the next OnGUI pass
 // Android: JavaSide.Register(className, factory) supplies the Java side of AndroidJavaObject/AndroidJavaClass.
 using System;
 using System.Collections;
@@ -469,6 +470,9 @@ namespace UnityEngine.StandIn
 			RunMessage("Update");
 			Coroutines.RunFrame();
 			RunMessage("LateUpdate");
+			GUI.BeginPass();
+			RunMessage("OnGUI");
+			GUI.EndPass();
 			Coroutines.RunEndOfFrame();
 			RunDestroys();
 		}

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin...): nothing is drawn, buttons are never pressed, fields return their input.
+// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin...): no layout and no drawing.
+// The player loop runs one OnGUI pass a frame; each control records what it showed, in order (GUI.StandInControls holds
+// the last pass), and takes the host's input on the next pass (GUI.StandInInput): a button pressed by its text, text
+// typed into a field, a grid entry picked by its text; the first such control after the one whose text is "after".
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -86,9 +89,52 @@ namespace UnityEngine
 			set { s_Skin = value; }
 		}
 
-		public static bool Button(Rect position, string text) { return false; }
+		static List<(string kind, string text)> pass = new List<(string kind, string text)>();
+		static (string kind, string text, string after)? input;
 
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
+		/// <summary>The controls the last pass drew, in order: window, label, button, field (its text), grid (an entry).</summary>
+		public static IReadOnlyList<(string kind, string text)> StandInControls { get; private set; } = new List<(string kind, string text)>();
+		/// <summary>Whether the last pass drew no control the host's input was meant for (the input is dropped).</summary>
+		public static bool StandInInputMissed { get; private set; }
+
+		/// <summary>The host's input for the next pass: kind "button" or "grid" with the control's text, "field" with the text typed.</summary>
+		public static void StandInInput(string kind, string text, string after)
+		{
+			input = (kind, text, after);
+		}
+
+		internal static void BeginPass()
+		{
+			pass = new List<(string kind, string text)>();
+		}
+
+		internal static void EndPass()
+		{
+			StandInControls = pass;
+			StandInInputMissed = input != null;
+			input = null;
+		}
+
+		// Records a control of the pass; gives the host's input when it is meant for this control, else null.
+		internal static string Draw(string kind, string text)
+		{
+			bool anchored = input == null || input.Value.after == null || pass.Exists(c => c.text == input.Value.after);
+			pass.Add((kind, text));
+			if (input == null || input.Value.kind != kind || !anchored || (kind != "field" && input.Value.text != text))
+				return null;
+			string given = input.Value.text;
+			input = null;
+			return given;
+		}
+
+		public static bool Button(Rect position, string text) { return Draw("button", text) != null; }
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
+		{
+			Draw("window", text);
+			func(id);
+			return clientRect;
+		}
 	}
 
 	public class GUILayout
@@ -110,12 +156,12 @@ namespace UnityEngine
 
 		public static void EndScrollView() { }
 
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Draw("label", text); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Draw("label", text); }
 
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Draw("button", text) != null; }
 
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Draw("field", text) ?? text; }
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
@@ -124,6 +170,9 @@ namespace UnityEngine
 
 		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
 		{
+			for (int i = 0; i < texts.Length; i++)
+				if (GUI.Draw("grid", texts[i]) != null)
+					selected = i;
 			return selected;
 		}
 	}

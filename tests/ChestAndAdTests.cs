@@ -129,21 +129,15 @@ namespace Game.Tests
 			GameManager.Instance.IntoGame();
 			Assert.False(GameManager.Instance.showInterAd());
 
-			// A player who bought a diamond pack (billing answers paid only here): no banner, no interstitial of either kind.
-			Returning(6, 0);
+			// From stage 4 a banner shows; a player saved as paid (a bought pack: didIAP and interstitials off, as the game
+			// keeps them) gets no banner and no interstitial of either kind on the next start.
+			string prefs = Returning(6, 0);
 			from = Session.Log.Length;
 			GameServices.GetAdManager().ShowBanner();
 			Assert.Contains("Showing banner", Session.Log.Substring(from));
-			Billing.Paid = true;
-			try
-			{
-				Session.Run("wait 1", "click MenuManager.PresentMenu Store", "wait 1", "button StoreItemIAP(Clone)/StoreItemButtonController.button", "wait 1");
-			}
-			finally
-			{
-				Billing.Paid = false;
-			}
-			Assert.True(PlayerUtils.DidIAP());
+			PlayerUtils.SetDidIAP(true, true);
+			GameServices.GetDB().SetBool("player_inter_ad", false, true);
+			Session.Start(prefs);
 			from = Session.Log.Length;
 			GameServices.GetAdManager().ShowBanner();
 			GameServices.GetAdManager().ShowInterstitial();

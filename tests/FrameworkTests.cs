@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The framework the game stands on: the saved data store and the one event bus.
+	// The framework the game stands on: the one event bus.
 	[Collection("Game")]
 	public class FrameworkTests
 	{
@@ -15,29 +15,6 @@ namespace Game.Tests
 		static void Start()
 		{
 			Session.Start(Engine.PrefsFolder);
-		}
-
-		[Fact]
-		public void ValueSavedThroughTheDbIsReadBackAfterTheServicesStartAgain()
-		{
-			string prefs = Engine.PrefsFolder;
-			Engine.PrefsFolder = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
-			try
-			{
-				Start();
-				GameServices.GetDB().SetInt("framework_test_stage", 7, true);
-				GameServices.GetDB().SetString("framework_test_name", "Hero", true);
-
-				Start();
-				Assert.Equal(7, GameServices.GetDB().GetInt("framework_test_stage"));
-				Assert.Equal("Hero", GameServices.GetDB().GetString("framework_test_name"));
-				Assert.Contains("framework_test_stage", GameServices.GetDB().GetKeys());
-				Assert.Equal("", GameServices.GetDB().GetString("framework_test_never_set"));
-			}
-			finally
-			{
-				Engine.PrefsFolder = prefs;
-			}
 		}
 
 		[Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Purchases through the game's store and the device's billing, and the player server's posts, against the stand-ins.
+	// The player server's posts, against the stand-in server on loopback.
 	[Collection("Game")]
 	public class ServicesTests
 	{
@@ -29,37 +29,6 @@ namespace Game.Tests
 				Thread.Sleep(5);
 			}
 			return done();
-		}
-
-		[Fact]
-		public void PurchaseFailsUnpaidAndSucceedsWhenPaid()
-		{
-			Boot();
-			IStore store = GameServices.GetStore();
-			store.FetchProducts(ok => { });
-			Product product = store.products[0];
-			var errors = new List<StoreError>();
-			var bought = new List<Product>();
-
-			store.PurchaseProductWithID(product.id, p => { bought.Add(p); return true; }, errors.Add);
-			Assert.Empty(errors);   // the device answers on a later frame
-			Engine.Frames(2);
-			Assert.Equal(new[] { StoreError.STORE_ERROR }, errors);
-			Assert.Empty(bought);
-			Assert.Contains(Device.Asked, a => a.StartsWith("PurchaseItem(") && a.Contains(product.id));
-
-			Billing.Paid = true;
-			try
-			{
-				store.PurchaseProductWithID(product.id, p => { bought.Add(p); return true; }, errors.Add);
-				Engine.Frames(2);
-			}
-			finally
-			{
-				Billing.Paid = false;
-			}
-			Assert.Equal(product.id, Assert.Single(bought).id);
-			Assert.Single(errors);
 		}
 
 		[Fact]

@@ -1,4 +1,4 @@
-// Stands in for the Entitas EntitasCache, the RemoveComponentSuffix extension and the Entitas exception types.
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas EntitasCache, the RemoveComponentSuffix extension and the Entitas exception types.
 using System;
 using System.Collections.Generic;
 

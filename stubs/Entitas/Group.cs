@@ -1,4 +1,4 @@
-// Stands in for the Entitas Group and EntityCollector (the live set of entities matching a matcher).
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas Group and EntityCollector (the live set of entities matching a matcher).
 using System.Collections.Generic;
 
 namespace Entitas {

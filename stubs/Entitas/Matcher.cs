@@ -1,4 +1,4 @@
-// Stands in for the Entitas Matcher, TriggerOnEvent and IMatcherExtension (component-index queries).
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas Matcher, TriggerOnEvent and IMatcherExtension (component-index queries).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stands in for the Entitas Pool, PoolExtension and PoolMetaData (entity and group bookkeeping of one pool).
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas Pool, PoolExtension and PoolMetaData (entity and group bookkeeping of one pool).
 using System;
 using System.Collections.Generic;
 

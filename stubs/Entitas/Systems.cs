@@ -1,4 +1,4 @@
-// Stands in for the Entitas Systems and ReactiveSystem (running systems by phase, reacting to collected entities).
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas Systems and ReactiveSystem (running systems by phase, reacting to collected entities).
 using System.Collections.Generic;
 
 namespace Entitas {

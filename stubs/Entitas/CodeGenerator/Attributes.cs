@@ -1,4 +1,4 @@
-// Stands in for the Entitas.CodeGenerator attributes that mark components for the (absent) code generator.
+// Part of the Entitas library's replacement, written from the game's callers: the Entitas.CodeGenerator attributes that mark components for the (absent) code generator.
 using System;
 
 namespace Entitas.CodeGenerator {

@@ -1,4 +1,4 @@
-// Stands in for Entitas.Serialization.Blueprints (a saved copy of an entity's components).
+// Part of the Entitas library's replacement, written from the game's callers: Entitas.Serialization.Blueprints (a saved copy of an entity's components).
 using System;
 using System.Reflection;
 

@@ -1,4 +1,4 @@
-// Stands in for Entitas.Unity.VisualDebugging's PoolObserver and DebugSystems (editor inspection helpers).
+// Part of the Entitas library's replacement, written from the game's callers: Entitas.Unity.VisualDebugging's PoolObserver and DebugSystems (editor inspection helpers).
 using UnityEngine;
 
 namespace Entitas.Unity.VisualDebugging {

@@ -1,4 +1,5 @@
-// Stands in for the generated Entitas Pools class (the game's five pools, made once for the whole app).
+// This game's generated Entitas code, as the code generator makes it beside the *ComponentIds and matchers: the Pools
+// class (the game's five pools, made once for the whole app).
 using System;
 
 namespace Entitas {

@@ -1,4 +1,5 @@
-// Stands in for the generated pool-level accessors of the game's [SingleEntity] components (those the code calls).
+// This game's generated Entitas code, as the code generator makes it beside the *ComponentIds and matchers: the
+// pool-level accessors of the game's [SingleEntity] components (those the code calls).
 using System;
 using System.Collections.Generic;
 using BrataRen.Bounzy;

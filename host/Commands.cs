@@ -27,7 +27,7 @@ namespace Host
 					case "frames": Engine.Frames(int.Parse(words[1])); break;
 					case "wait": Engine.Wait(Num(words[1])); break;
 					case "click": Click(words[1], words.Skip(2).ToArray()); break;
-					case "button": Button(words[1]); break;
+					case "button": Button(words[1], output); break;
 					case "type": TypeText(words[1], string.Join(" ", words.Skip(2))); break;
 					case "touch": Touch(words[1], new Vector2(Num(words[2]), Num(words[3]))); break;
 					case "key": Input.StandInPressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); Engine.Frame(); break;
@@ -82,16 +82,19 @@ namespace Host
 			return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
-		// A code-wired button: invokes the Button field's onClick as a tap on it does.
-		static void Button(string target)
+		// A code-wired button, tapped as a player taps it (Button.Press: shown, enabled, interactable, not blocked);
+		// of several (list rows), "Class.field#n" is the n-th shown one, "Class.field" the first.
+		static void Button(string target, TextWriter output)
 		{
-			var (cls, name) = Split(target);
+			var hash = target.LastIndexOf('#');
+			var n = hash > 0 ? int.Parse(target.Substring(hash + 1)) : 1;
+			var (cls, name) = Split(hash > 0 ? target.Substring(0, hash) : target);
 			var c = Active(cls);
-			var button = (UnityEngine.UI.Button)Field(c.GetType(), name).GetValue(c);
-			// Of several (list rows), the one whose button shows.
-			button = UnityEngine.Object.FindObjectsOfType(c.GetType()).Cast<Component>().Where(x => ((Behaviour)x).isActiveAndEnabled && (!cls.Contains('/') || x.gameObject.name == c.gameObject.name))
-				.Select(x => (UnityEngine.UI.Button)Field(x.GetType(), name).GetValue(x)).FirstOrDefault(b => b != null && b.isActiveAndEnabled) ?? button;
-			button.onClick.Invoke();
+			var button = UnityEngine.Object.FindObjectsOfType(c.GetType()).Cast<Component>().Where(x => ((Behaviour)x).isActiveAndEnabled && (!cls.Contains('/') || x.gameObject.name == c.gameObject.name))
+				.Select(x => (UnityEngine.UI.Button)Field(x.GetType(), name).GetValue(x)).Where(b => b != null && b.isActiveAndEnabled).Skip(n - 1).FirstOrDefault()
+				?? (n == 1 ? (UnityEngine.UI.Button)Field(c.GetType(), name).GetValue(c) : throw new ArgumentException("no " + target + " shown"));
+			if (!button.Press())
+				output.WriteLine("- " + target + " does nothing: " + (!button.isActiveAndEnabled ? "hidden" : !button.IsInteractable() ? "greyed" : "blocked by a CanvasGroup"));
 			Engine.Frame();
 		}
 

@@ -94,9 +94,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LightningBoughtWithDiamondsDamagesEnemiesAndTheTurnReturns()
+		public void LightningBoughtWithDiamondsDamagesEnemiesAndTheTurnReturnsThreeTimesAStage()
 		{
-			PlayAsReturningPlayerAt(11);
+			PlayAsReturningPlayerAt(11, diamonds: 60);
 			int diamonds = Diamonds;
 			var enemies = Enemies();
 
@@ -109,6 +109,12 @@ namespace Game.Tests
 			Session.Run("wait 4");
 			Assert.Equal(GameStatus.WAITING_INPUT, Status);
 			Assert.True(Struck(enemies));
+
+			// Two more spend the stage's three uses: a fourth tap on the buy button does nothing, the diamonds are kept.
+			var buy = new[] { "button LightningRow/OptimizedPowerUpRow.openToolTip", "button LightningRow/OptimizedPowerUpRow.buy", "wait 4" };
+			Session.Run(buy.Concat(buy).Concat(buy).ToArray());
+			Assert.Equal(GameStatus.WAITING_INPUT, Status);
+			Assert.Equal(diamonds - 3 * PowerUpFactory.Instance.GetPowerUpPrice(1), Diamonds);
 		}
 
 		[Fact]

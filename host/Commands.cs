@@ -93,9 +93,8 @@ namespace Host
 		// of several (list rows), "Class.field#n" is the n-th shown one, "Class.field" the first.
 		static void Button(string target, TextWriter output)
 		{
-			var hash = target.LastIndexOf('#');
-			var n = hash > 0 ? int.Parse(target.Substring(hash + 1)) : 1;
-			var (cls, name) = Split(hash > 0 ? target.Substring(0, hash) : target);
+			var (field, n) = Nth(target);
+			var (cls, name) = Split(field);
 			var c = Active(cls);
 			var button = UnityEngine.Object.FindObjectsOfType(c.GetType()).Cast<Component>().Where(x => ((Behaviour)x).isActiveAndEnabled && (!cls.Contains('/') || x.gameObject.name == c.gameObject.name))
 				.Select(x => (UnityEngine.UI.Button)Field(x.GetType(), name).GetValue(x)).Where(b => b != null && b.isActiveAndEnabled).Skip(n - 1).FirstOrDefault()
@@ -124,6 +123,13 @@ namespace Host
 			throw new MissingFieldException(name);
 		}
 
+		// "X#n": X and n (1 when no "#n" is given).
+		static (string, int) Nth(string target)
+		{
+			var hash = target.LastIndexOf('#');
+			return hash > 0 ? (target.Substring(0, hash), int.Parse(target.Substring(hash + 1))) : (target, 1);
+		}
+
 		static (string, string) Split(string target)
 		{
 			var dot = target.LastIndexOf('.');
@@ -147,11 +153,9 @@ namespace Host
 		}
 
 		// "Name#n": the n-th active object of that name (pooled copies share one name); "Name": the first.
-		static GameObject Find(string name)
+		static GameObject Find(string target)
 		{
-			var hash = name.LastIndexOf('#');
-			var n = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 1;
-			name = hash > 0 ? name.Substring(0, hash) : name;
+			var (name, n) = Nth(target);
 			return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
 				.Where(g => g.activeInHierarchy && g.name == name).Skip(n - 1).FirstOrDefault() ?? throw new ArgumentException("no active " + name);
 		}

@@ -112,6 +112,10 @@ namespace Game.Tests
 
 			Assert.Equal(MenuType.TryAgain, Menu);
 			Assert.Equal(2, PlayerUtils.GetGame().player.stageLevel);
+
+			// The replay after TryAgain's OK leaves the in-game menu tappable.
+			Session.Run("button TryAgainPopUp.OkButtonStage", "wait 4", "button InGameMenu.PauseButton", "wait 1");
+			Assert.Equal(MenuType.Pause, Menu);
 		}
 
 		[Fact]

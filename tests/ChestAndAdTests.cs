@@ -119,26 +119,26 @@ namespace Game.Tests
 		[Fact]
 		public void AdFreePlayersGetNoInterstitialOrBanner()
 		{
-			// Early stages: no banner or interstitial from the ad service, none from the device after two games.
+			// Early stages show no ads.
 			Returning(2, 0);
-			int from = Session.Log.Length;
-			GameServices.GetAdManager().ShowBanner();
-			GameServices.GetAdManager().ShowInterstitial();
-			Assert.DoesNotContain("Showing", Session.Log.Substring(from));
-			GameManager.Instance.IntoGame();
-			GameManager.Instance.IntoGame();
-			Assert.False(GameManager.Instance.showInterAd());
+			NoAdShown();
 
 			// From stage 4 a banner shows; a player saved as paid (a bought pack: didIAP and interstitials off, as the game
 			// keeps them) gets no banner and no interstitial of either kind on the next start.
 			string prefs = Returning(6, 0);
-			from = Session.Log.Length;
+			int from = Session.Log.Length;
 			GameServices.GetAdManager().ShowBanner();
 			Assert.Contains("Showing banner", Session.Log.Substring(from));
 			PlayerUtils.SetDidIAP(true, true);
 			GameServices.GetDB().SetBool("player_inter_ad", false, true);
 			Session.Start(prefs);
-			from = Session.Log.Length;
+			NoAdShown();
+		}
+
+		// No banner or interstitial from the ad service, and none from the device after two games.
+		static void NoAdShown()
+		{
+			int from = Session.Log.Length;
 			GameServices.GetAdManager().ShowBanner();
 			GameServices.GetAdManager().ShowInterstitial();
 			Assert.DoesNotContain("Showing", Session.Log.Substring(from));

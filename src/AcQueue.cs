@@ -32,6 +32,7 @@ public class AcQueue : AcAction
         }
         this.m_finish = false;
         this.m_index = 0;
+        this.m_loops = 0;
     }
 
     public override void runWidthTarget(GameObject target)

@@ -16,6 +16,7 @@ public static class AppSettings
 
 			AndroidJavaObject pInfo = GetPackageInfo();
 			version = pInfo.Get<string>("versionName");
+			pInfo.Dispose();
 
 			return version;
 		}
@@ -29,6 +30,7 @@ public static class AppSettings
 
 			AndroidJavaObject pInfo = GetPackageInfo();
 			buildNumber = pInfo.Get<int>("versionCode");
+			pInfo.Dispose();
 
 			return buildNumber;
 		}
@@ -53,7 +55,8 @@ public static class AppSettings
 		{
 			string bundleIdentifier = string.Empty;
 
-			bundleIdentifier = GetPackageInfo().Get<string>("packageName");
+			using (AndroidJavaObject pInfo = GetPackageInfo())
+				bundleIdentifier = pInfo.Get<string>("packageName");
 
             return bundleIdentifier;
 		}
@@ -72,6 +75,11 @@ public static class AppSettings
 		// Flags value 0 asks for the plain PackageInfo with no optional sections. That already
 		// holds versionName, versionCode and packageName.
 		AndroidJavaObject cPackageInfo = cPackageManager.Call<AndroidJavaObject>("getPackageInfo", new object[] { sPackageName, 0 });
+
+		cPackageManager.Dispose();
+		cContext.Dispose();
+		cCurrentActivity.Dispose();
+		cUnityPlayer.Dispose();
 
 		return cPackageInfo;
 	}

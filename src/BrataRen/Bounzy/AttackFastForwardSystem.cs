@@ -36,6 +36,7 @@ namespace BrataRen.Bounzy
 						var allFairy = gamePool.GetEntities(Matcher.AnyOf(GameMatcher.Unit, GameMatcher.HeroUnit));
 						foreach (var fairy in allFairy)
 						{
+							if (!fairy.hasView) continue;
 							((ViewController)fairy.view.controller).rigidbody.velocity *= 1.5f;
 						}
 					}
@@ -49,6 +50,7 @@ namespace BrataRen.Bounzy
 						var allFairy = gamePool.GetEntities(Matcher.AnyOf(GameMatcher.Unit, GameMatcher.HeroUnit));
 						foreach (var fairy in allFairy)
 						{
+							if (!fairy.hasView) continue;
 							((ViewController)fairy.view.controller).rigidbody.velocity /= 1.5f;
 						}
 					}

@@ -66,8 +66,8 @@ namespace BrataRen.Bounzy
 					}
 					if (e.hasFingerDrag && isDrawing)
 					{
-						ToggleAttackLines (e.isInsideGameArea);
-						if (e.isInsideGameArea)
+						ToggleAttackLines (e.isInsideGameArea && screenPositions.Count > 0);
+						if (e.isInsideGameArea && screenPositions.Count > 0)
 						{
 							Draw ();
 						}

@@ -52,12 +52,12 @@ namespace BrataRen.Bounzy
 
         private static long ExponentialModifier(long initial, float multiplier, int times)
         {
-            return (long)Math.Round(initial * Mathf.Pow(multiplier, times));
+            return (long)Math.Round(initial * Math.Pow(multiplier, times));
         }
 
         private static long LinearModifier(long initial, float constant, int times)
         {
-            return (long)Math.Round(initial + (constant * times));
+            return (long)Math.Round(initial + ((double)constant * times));
         }
     }
 }

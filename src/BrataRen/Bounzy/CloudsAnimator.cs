@@ -57,7 +57,7 @@ namespace BrataRen.Bounzy
 				{
 					onComplete();
 				}
-			});
+			}).setIgnoreTimeScale(true);
 		}
 		private void AnimateCloudsIn(float animateTime, Action onComplete)
 		{

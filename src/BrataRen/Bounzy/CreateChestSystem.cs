@@ -63,10 +63,11 @@ namespace BrataRen.Bounzy {
 				return;
 
 			int num = UnityEngine.Random.Range(0, _lanes.GetEntities().Length);
+			int i = 0;
 
 			foreach(Entity lane in _lanes.GetEntities())
 			{
-				if(lane.lane.index == num)
+				if(i++ == num)
 				{
 					lane.isChestLane = true;
 					lane.isSpawnLane = true;

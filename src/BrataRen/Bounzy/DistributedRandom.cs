@@ -14,7 +14,7 @@ namespace BrataRen.Bounzy
         public DistributedRandom(int[] ratios)
         {
             this.ratios = ratios;
-            min = 1;
+            min = 0;
             max = 1;
             for (int i = 0; i < this.ratios.Length; i++)
             {
@@ -27,6 +27,10 @@ namespace BrataRen.Bounzy
                 {
                     max = i + 1;
                 }
+            }
+            if (min == 0)
+            {
+                min = 1;
             }
         }
 

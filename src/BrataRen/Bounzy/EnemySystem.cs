@@ -101,6 +101,8 @@ namespace BrataRen.Bounzy {
 
 		void SpawnEnemiesForFixedLevel (StageData stage) {
 			string enemyType = string.Empty;
+			bool hasStrong = false;
+			bool hasBoss = false;
 			int chestEnemySlot = 0;
 			if (stage.currentWaveIndex == stage.chestWave) {
 				List<int> slotIndexes = new List<int> ();
@@ -122,16 +124,18 @@ namespace BrataRen.Bounzy {
 				var data = EnemyFactory.CreateForStage (stage.level, enemyType);
 
 				CreateEnemy (stage, data, index, lane == chestEnemySlot && stage.currentWaveIndex == stage.chestWave);
+				if (enemyType.Equals("strong")) { hasStrong = true; }
+				if (enemyType.Equals("superstrong")) { hasBoss = true; }
 
                 
 			}
 
-			if (enemyType.Equals("strong") && !didSpawnStrongEnemy) {
+			if (hasStrong && !didSpawnStrongEnemy) {
 				didSpawnStrongEnemy = true;
 				TutorialController.context.AddTrigger("strong_enemy_spawned");
 			}
 
-			if (enemyType.Equals("superstrong") && !didSpawnBoss) {
+			if (hasBoss && !didSpawnBoss) {
 				didSpawnBoss = true;
 				TutorialController.context.AddTrigger("boss_spawned");
 			}

@@ -103,7 +103,7 @@ namespace BrataRen.Bounzy {
 		public void PlayDamageAnimation(int value) {
 			this.damageToShow += value;
 			this.damageText.color = new Color(0, 0, 0);
-			this.damageText.text = "-" + value;
+			this.damageText.text = "-" + this.damageToShow;
 			this.damageText.gameObject.SetActive(true);
 			AddTween();
 		}
@@ -125,6 +125,7 @@ namespace BrataRen.Bounzy {
 			if(this.chestFx != null) {
 				ObjectPool.GetInstance()
 					.ReturnObject(chestFx);
+				this.chestFx = null;
 			}
 		}
 

@@ -369,7 +369,7 @@ namespace BrataRen.Bounzy
             diamond.SetActive(false);
             GameServices.GetAudioService().PauseMusic();
             tweens = new List<LTDescr>();
-            Tweens = LeanTween.rotateAround(endScreenlight, Vector3.forward, -360, 40f).setRepeat(999);
+            LeanTween.rotateAround(endScreenlight, Vector3.forward, -360, 40f).setRepeat(999);
             GameServices.GetDB().SetBool("has_new_spell", false, true);
             this.isFastForwarded = false;
             this.canEnableFastForward = true;
@@ -418,7 +418,7 @@ namespace BrataRen.Bounzy
 
         void CancelTweens()
         {
-            for (int i = 0; i < tweens.Count; i++)
+            for (int i = 0, n = tweens.Count; i < n; i++)
             {
                 if (tweens[i].hasExtraOnCompletes)
                 {

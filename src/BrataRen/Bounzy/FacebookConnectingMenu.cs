@@ -32,6 +32,7 @@ namespace BrataRen.Bounzy
 
 				GameServices.GetFacebookAdapter().AddListener(FacebookEvent.FACEBOOK_PROVIDER_ERROR, delegate () {
                 Debug.Log("[FB] Error On Facebook Provider");
+                if (_menuManager.activeMenu.type != MenuType.FacebookConnecting) return;
                 OnFacebookLoginFailed();
             });
         }

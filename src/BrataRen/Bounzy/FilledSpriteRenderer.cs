@@ -16,7 +16,7 @@ namespace BrataRen.Bounzy
 			var w = (int) (sprite.rect.width);
 			var h = (int) (sprite.rect.height);
 			var filledTexture = new Texture2D(w, h, TextureFormat.ARGB32, false, true);
-			filledSprite = Sprite.Create(filledTexture, sprite.rect, new Vector2(0.5f, 0.5f), 100f, 0, SpriteMeshType.Tight, Vector4.zero);
+			filledSprite = Sprite.Create(filledTexture, new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f), 100f, 0, SpriteMeshType.Tight, Vector4.zero);
 			renderer.sprite = filledSprite;
 		}
 
@@ -37,7 +37,7 @@ namespace BrataRen.Bounzy
 			{
 				for (int y = 0; y < startY; y++)
 				{
-					var color = sprite.texture.GetPixel(x, y);
+					var color = sprite.texture.GetPixel((int) sprite.rect.x + x, (int) sprite.rect.y + y);
 					filledSprite.texture.SetPixel(x, y, color);
 				}
 			}

@@ -37,6 +37,7 @@ namespace BrataRen.Bounzy {
 
 		void SpawnEnemiesForFixedLevel (StageData stage) {
 			string enemyType = string.Empty;
+			bool hasBoss = false;
 			int chestEnemySlot = 0;
 			if (stage.currentWaveIndex == stage.chestWave) {
 				List<int> slotIndexes = new List<int> ();
@@ -58,6 +59,7 @@ namespace BrataRen.Bounzy {
 				var data = EnemyFactory.CreateForStage (stage.level, enemyType);
 
 				CreateEnemy (stage, data, index, lane == chestEnemySlot && stage.currentWaveIndex == stage.chestWave);
+				if (enemyType.Equals("boss_strong")) { hasBoss = true; }
 
                 
 			}
@@ -67,7 +69,7 @@ namespace BrataRen.Bounzy {
 				TutorialController.context.AddTrigger("strong_enemy_spawned");
 			}
 
-			if (enemyType.Equals("superstrong") && !didSpawnBoss) {
+			if (hasBoss && !didSpawnBoss) {
 				didSpawnBoss = true;
 				TutorialController.context.AddTrigger("boss_spawned");
 			}

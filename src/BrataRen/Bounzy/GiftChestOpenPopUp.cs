@@ -125,8 +125,8 @@ namespace BrataRen.Bounzy
             LeanTween.cancel(gold);
             gold.transform.position = new Vector3(-0.6f, -3.68f, gold.transform.position.z);
             gold.SetActive(false);
-            LeanTween.scale(goldIcon, Vector3.one, 0);
             LeanTween.cancel(goldIcon);
+            goldIcon.transform.localScale = Vector3.one;
         }
 
         void StartFirstGoldAnimation()
@@ -163,6 +163,7 @@ namespace BrataRen.Bounzy
         void DestroyGold(GameObject go)
         {
             LeanTween.cancel(go);
+            particles.Remove(go);
             go.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
             ObjectPool.GetInstance().ReturnObject(go);
 
@@ -276,10 +277,13 @@ namespace BrataRen.Bounzy
             if(friend == null)
             {
                 friendName.text = string.Empty;
+                friendStage.text = string.Empty;
+                badgeViewController.gameObject.SetActive(false);
                 return;
             }           
             friendName.text = friend.Name;
             friendStage.text = friend.Stage.ToString();
+            badgeViewController.gameObject.SetActive(true);
             badgeViewController.Init(friend.StatusId);
             friend.GetPicture((Texture2D texture) => 
             {

@@ -23,7 +23,9 @@ namespace BrataRen.Bounzy
             HeroUnitData[] savedHeroUnits = JsonConvert.DeserializeObject<HeroUnitData[]>(json);
             for (int i = 0; i < heroUnits.Length; i++)
             {
-                heroUnits[i].level = savedHeroUnits.Single(hu => hu.id == heroUnits[i].id).level;
+                HeroUnitData[] matches = savedHeroUnits.Where(hu => hu.id == heroUnits[i].id).Take(1).ToArray();
+                if (matches.Length > 0)
+                    heroUnits[i].level = matches[0].level;
             }
 
             return heroUnits;

@@ -25,6 +25,8 @@ namespace BrataRen.Bounzy
 			
 			GridComponent grid = _pool.grid;
 			bool enemiesStop = true;
+			bool giveChestFlag = false;
+			int totalDamageToBeApplied = 0;
 			
 			for(int i = grid.size.height - 1; i >= 0; i--)
 			{
@@ -41,8 +43,6 @@ namespace BrataRen.Bounzy
 					EnemyComponent enemy = enemyEntity.enemy;
 					NodeComponent node = enemyEntity.node;
 					int enemyWave = enemyEntity.wave.value;
-					bool giveChestFlag = false;
-					int totalDamageToBeApplied = 0;
 					bool newEntry = GridUtils.GetBottomIndexY(enemyEntity) == 1;
 					
 					if(enemyEntity.isHitWall)
@@ -50,6 +50,10 @@ namespace BrataRen.Bounzy
 						if(enemyEntity.carriesChest)
 						{
 							giveChestFlag = true;
+						}
+						else
+						{
+							totalDamageToBeApplied += enemy.data.damage;
 						}
 						UiUtils.CloseAttackContainerStatus();
 					}
@@ -71,12 +75,12 @@ namespace BrataRen.Bounzy
 							_hitFinish(enemyEntity, enemy, enemyWave, worldPos, newEntry, ref totalDamageToBeApplied);
 						});
 					}
-					
-					if(giveChestFlag && totalDamageToBeApplied < _pool.commanderEntity.health.value)
-					{
-						_pool.CreateEntity().AddTutorial("chest_not_collected");
-					}
 				}
+			}
+			
+			if(giveChestFlag && totalDamageToBeApplied < _pool.commanderEntity.health.value)
+			{
+				_pool.CreateEntity().AddTutorial("chest_not_collected");
 			}
 			if(enemiesStop)
 			{

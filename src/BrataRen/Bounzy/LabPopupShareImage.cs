@@ -38,16 +38,16 @@ namespace BrataRen.Bounzy
             for (int i = 0; i < frontline.Count; i++)
             {
                 frontlineUnits[i].gameObject.SetActive(true);
-                // Every visible slot uses the power level of the first unit in the list, so all
-                // frontline slots show the same visual.
-                frontlineUnits[i].sprite = UnitVisualFactory.Instance.GetUnitVisual(frontline[0].powerLevel).visual;
+                // Every visible slot uses the power level of its own unit in the list, so each
+                // frontline slot shows its unit's visual.
+                frontlineUnits[i].sprite = UnitVisualFactory.Instance.GetUnitVisual(frontline[i].powerLevel).visual;
             }
 
             for (int i = 0; i < backside.Count; i++)
             {
                 backsideUnits[i].gameObject.SetActive(true);
-                // Every backside slot likewise takes its visual from backside[0].
-                backsideUnits[i].sprite = UnitVisualFactory.Instance.GetUnitVisual(backside[0].powerLevel).visual;
+                // Every backside slot likewise takes its visual from backside[i].
+                backsideUnits[i].sprite = UnitVisualFactory.Instance.GetUnitVisual(backside[i].powerLevel).visual;
             }
 
             if (totalDamage != null)

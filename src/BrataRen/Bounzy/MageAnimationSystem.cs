@@ -35,7 +35,7 @@ namespace BrataRen.Bounzy
 
         public void Initialize()
         {
-            lastTrigger = "none";
+            lastTrigger = string.Empty;
         }
 
         public void SetPool(Pool pool)

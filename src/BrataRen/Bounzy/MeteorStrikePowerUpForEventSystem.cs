@@ -112,6 +112,7 @@ namespace BrataRen.Bounzy
                         gamePool.ReplaceGameStatus(GameStatus.WAITING_INPUT);
 
                     UiUtils.EnablePowerUpButtons();
+                    ReturnParticles();
                 }));
             }
         }
@@ -221,6 +222,7 @@ namespace BrataRen.Bounzy
                         PerformMeteorStrike(enemy);
                     }
 
+                    meteors.Remove(meteor);
                     ObjectPool.GetInstance().ReturnObject(meteor);
                     FinishMeteorStrikeAnimation();
                 });
@@ -229,6 +231,7 @@ namespace BrataRen.Bounzy
             {
                 Tweens = LeanTween.move(meteor, enemyPos, (enemyPos.y - startPos.y) / 17).setOnComplete(() =>
                 {
+                    meteors.Remove(meteor);
                     ObjectPool.GetInstance().ReturnObject(meteor);
                     FinishMeteorStrikeAnimation();
                 });
@@ -249,6 +252,7 @@ namespace BrataRen.Bounzy
         public void OnEndGame(Dictionary<string, object> data)
         {
             cancelDelayedCalls = true;
+            ReturnParticles();
 
             if (tweens != null)
             {

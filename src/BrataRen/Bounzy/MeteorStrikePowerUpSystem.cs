@@ -108,6 +108,8 @@ namespace BrataRen.Bounzy
                 SceneAttachment.AttachCoroutine(PerformAfter(2, () =>
                 {
 
+                    ReturnParticles();
+
                     if (gamePool.hasGameStatus)
                         gamePool.ReplaceGameStatus(GameStatus.WAITING_INPUT);
 
@@ -221,6 +223,7 @@ namespace BrataRen.Bounzy
                         PerformMeteorStrike(enemy);
                     }
 
+                    meteors.Remove(meteor);
                     ObjectPool.GetInstance().ReturnObject(meteor);
                     FinishMeteorStrikeAnimation();
                 });
@@ -229,6 +232,7 @@ namespace BrataRen.Bounzy
             {
                 Tweens = LeanTween.move(meteor, enemyPos, (enemyPos.y - startPos.y) / 17).setOnComplete(() =>
                 {
+                    meteors.Remove(meteor);
                     ObjectPool.GetInstance().ReturnObject(meteor);
                     FinishMeteorStrikeAnimation();
                 });
@@ -268,6 +272,9 @@ namespace BrataRen.Bounzy
                 }
                 meteors.Clear();
             }
+
+            if (particles != null)
+                ReturnParticles();
 
         }
 

@@ -35,6 +35,7 @@ namespace BrataRen.Bounzy
 
         private void FBLoginFailedCallback(bool b)
         {
+            this.isTryingToLogin = false;
             GameEvents.RaiseOnFacebookLoginFailed();
             AnalyticsUtils.SendFBConnectEvent("fb_fail", "facebook_menu");
         }
@@ -148,6 +149,7 @@ namespace BrataRen.Bounzy
 
         private void LoginWithLoginButtonCallback()
         {
+            this.isTryingToLogin = false;
             this.isFirstLogin = true;
             this.sendFBLoginEvent = true;
             AnalyticsUtils.SendFBConnectEvent("fb_success", "facebook_menu");

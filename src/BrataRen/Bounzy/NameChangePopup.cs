@@ -21,6 +21,7 @@ namespace BrataRen.Bounzy {
 		{
 			onComplete();
 
+			LeanTween.cancel(_loading);
 			LeanTween.rotateAround(_loading, Vector3.forward, -360.0f, 1.5f).setRepeat(999);
 		}
 

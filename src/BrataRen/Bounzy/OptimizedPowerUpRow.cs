@@ -92,7 +92,6 @@ namespace BrataRen.Bounzy
                 UiUtils.DisablePowerUpButtons();
                 int PowerUpIndex = PowerUpFactory.Instance.GetMaxPowerUpSize() - powerUpIdInt - 1;
                 UpdateUI(PowerUpIndex);
-                StageUtils.UsePowerUp(PowerUpFactory.Instance.GetPowerUpId(powerUpIdInt));
 
                 switch (powerUpIdInt)
                 {
@@ -109,6 +108,7 @@ namespace BrataRen.Bounzy
                     if (_b)
                     {
                         AnalyticsUtils.SendUIEvent("rewarded", "ingame_menu");
+                        StageUtils.UsePowerUp(PowerUpFactory.Instance.GetPowerUpId(powerUpIdInt));
                         GameServices.GetAudioService().PlayEffect("uitap");
                         switch (powerUpIdInt)
                         {
@@ -124,6 +124,10 @@ namespace BrataRen.Bounzy
 
                         UiUtils.UpdateUseablePowerUpCounts();
 
+                    }
+                    else
+                    {
+                        UiUtils.EnablePowerUpButtons();
                     }
                 });
             }

@@ -642,7 +642,7 @@ namespace BrataRen.Bounzy {
 
             if(can == UpgradeInfo.AVAILABLE) {
                 SpendCurency(price, Currency.Soft);
-                AnalyticsUtils.SendEconSpendEvent("upgrade", "wall", game.player.commander.wall.currentTier + 1, Currency.Soft, game.player.commander.wall.price);
+                AnalyticsUtils.SendEconSpendEvent("upgrade", "wall", game.player.commander.wall.currentTier + 1, Currency.Soft, price);
                 TutorialController.RemoveTicket("wall");
 
                 game.player.commander.wall.currentTier++;

@@ -61,6 +61,7 @@ namespace BrataRen.Bounzy {
                             EnemyHitsWallAnimation(fireball.transform.position);
                             StageUtils.AddRangedEnemyDamageToHappen(dmg.value * -1);
                         }
+                        _fireballs.Remove(fireball);
                         ObjectPool.GetInstance().ReturnObject(fireball);
                     }
                 });

@@ -155,6 +155,12 @@ namespace BrataRen.Bounzy
 
             for(int i = 0; i < availableRegions; i++)
             {
+                if(regionPool.Count == 0)
+                {
+                    regionPool.AddRange(newMapRegions);
+                    newMapRegions.Clear();
+                }
+
                 int randomIndex = regionPool[mapRandom.Next(regionPool.Count)];
                 mapRegions.Add(randomIndex);
 
@@ -164,6 +170,7 @@ namespace BrataRen.Bounzy
                 if(i == 2)
                 {
                     regionPool.AddRange(newMapRegions);
+                    newMapRegions.Clear();
                 }
             }
 

@@ -100,7 +100,7 @@ namespace BrataRen.Bounzy
                 _shareContents.Add(shareContent.GetComponent<ShareContent>());
             }
 
-            activeShareContent = shareContents[0];
+            activeShareContent = _shareContents.Count > 0 ? _shareContents[0] : null;
 
             scrollRect.normalizedPosition = Vector2.zero;
             scrollRect.Init(availableShareImages.Count);
@@ -199,6 +199,10 @@ namespace BrataRen.Bounzy
         private void OnClickShareButton()
         {
             GameServices.GetAudioService().PlayEffect("uitap", 1f, 1f, false);
+            if (activeShareContent == null)
+            {
+                return;
+            }
             Share(activeShareContent.GetText(), activeShareContent.GetTexture());
         }
     }

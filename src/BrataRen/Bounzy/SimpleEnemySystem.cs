@@ -101,6 +101,7 @@ namespace BrataRen.Bounzy {
 				EnemyData data = EnemyFactory.CreateForStage(stage.level, spawningEnemyType);
 				data.health = stage.waveSlots[stage.currentWaveIndex - 1, j].health;
 				CreateEnemy(stage, data, index, (j == random && stage.currentWaveIndex == stage.chestWave) ? true : false);
+				CheckSpawnTutorialTriggers(spawningEnemyType);
             }
             //first wave
             if (stage.currentWaveIndex == 1 && stage.initSlots != null) {
@@ -111,18 +112,10 @@ namespace BrataRen.Bounzy {
                         EnemyData data = EnemyFactory.CreateForStage(stage.level, spawningEnemyType);
                         data.health = stage.initSlots[i].health;
                         CreateEnemy(stage, data, index, false);
+                        CheckSpawnTutorialTriggers(spawningEnemyType);
                     }
                 }
             }
-
-			if (spawningEnemyType.Equals("strong") && !didSpawnStrongEnemy) {
-				didSpawnStrongEnemy = true;
-				TutorialController.context.AddTrigger("strong_enemy_spawned");
-			}
-			if (spawningEnemyType.Equals("superstrong") && !didSpawnBoss) {
-				didSpawnBoss = true;
-				TutorialController.context.AddTrigger("boss_spawned");
-			}
             
         }
 
@@ -157,6 +150,17 @@ namespace BrataRen.Bounzy {
 
         string GetEnemyType(int _type) {
             return _enemyTypes[_type % _enemyTypes.Length];
+        }
+
+        private void CheckSpawnTutorialTriggers(string spawningEnemyType) {
+            if (spawningEnemyType.Equals("strong") && !didSpawnStrongEnemy) {
+                didSpawnStrongEnemy = true;
+                TutorialController.context.AddTrigger("strong_enemy_spawned");
+            }
+            if (spawningEnemyType.Equals("superstrong") && !didSpawnBoss) {
+                didSpawnBoss = true;
+                TutorialController.context.AddTrigger("boss_spawned");
+            }
         }
         void CreateEnemy(StageData stage, EnemyData data, Index index,bool isChestCarrier) {
 

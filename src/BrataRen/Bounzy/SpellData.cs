@@ -15,7 +15,7 @@ namespace BrataRen.Bounzy
 
         public override bool Equals(object obj)
         {
-            UnitData u = (UnitData)obj;
+            SpellData u = (SpellData)obj;
            
 
             return this.id.Equals(u.id);

@@ -241,7 +241,12 @@ namespace BrataRen.Bounzy
 
             LeanTween.cancel(gold);
             LeanTween.cancel(diamond);
-            ObjectPool.GetInstance().ReturnObject(orb);
+            LeanTween.cancel(star);
+            if (orb != null)
+            {
+                ObjectPool.GetInstance().ReturnObject(orb);
+                orb = null;
+            }
 
             gold.transform.position = new Vector3(-0.6f, -3.68f, gold.transform.position.z);
             diamond.transform.position = new Vector3(0.7f, -3.96f, diamond.transform.position.z);
@@ -392,7 +397,7 @@ namespace BrataRen.Bounzy
             canEnableFastForward = false;
             gold.transform.position = new Vector3(-0.58f, 3.87f, gold.transform.position.z);
             diamond.transform.position = new Vector3(3.72f, 3.87f, diamond.transform.position.z);
-            star.transform.position = new Vector3(-3.85f, 3.87f, diamond.transform.position.z);
+            star.transform.position = new Vector3(-3.85f, 3.87f, star.transform.position.z);
 
             if (!isFastForwarded)
             {

@@ -29,9 +29,10 @@ namespace BrataRen.Bounzy
             var entidades = pool.GetGroup(GameMatcher.StormcallerHero).GetEntities();
             TempNeighbours.Clear();
             HitList.Clear();
-            float multiplier = 0.5f;
             foreach (var entidad in entidades)
             {
+                float multiplier = 0.5f;
+                HitList.Clear();
                 HitList.Add (entidad);
                 PerformStormcallerDamageAnimation(entidad);
                 GameServices.GetAudioService().PlayEffect("stormcaller_hit");
@@ -66,7 +67,7 @@ namespace BrataRen.Bounzy
             }
 
 
-            LeanTween.delayedCall (0.5f, ReturnParticles);
+            ReturnParticlesLater();
             return null;
         }
         void AnimateStormcaller(Entity enemy1, Entity enemy2,float multiplier)
@@ -83,12 +84,12 @@ namespace BrataRen.Bounzy
             if (enemy2.hasHealth)
             {
                 enemy2.health.ApplyDamage (new Damage (Mathf.CeilToInt(heroUnit.Damage * multiplier), (int)DamageType.BOLT));
-                StageUtils.GiveDamageWithHeroUnit (heroUnit.id,heroUnit.level,heroUnit.Damage);
+                StageUtils.GiveDamageWithHeroUnit (heroUnit.id,heroUnit.level,Mathf.CeilToInt(heroUnit.Damage * multiplier));
                 StartStormcallerAnimation(enemy1, enemy2);
                 PerformStormcallerDamageAnimation(enemy2);
                 GameEvents.RaiseHitEnemyEvent ();
             }
-            LeanTween.delayedCall (0.5f, ReturnParticles);
+            ReturnParticlesLater();
 
         }
 
@@ -121,6 +122,16 @@ namespace BrataRen.Bounzy
             foreach (var particle in particles)
                 ObjectPool.GetInstance().ReturnObject(particle);
             particles.Clear();
+        }
+
+        void ReturnParticlesLater()
+        {
+            var batch = new List<GameObject>(particles);
+            particles.Clear();
+            LeanTween.delayedCall (0.5f, () => {
+                foreach (var particle in batch)
+                    ObjectPool.GetInstance().ReturnObject(particle);
+            });
         }
     }
 }

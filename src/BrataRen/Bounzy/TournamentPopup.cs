@@ -115,6 +115,20 @@ namespace BrataRen.Bounzy
             UiUtils.UpdateTournament();
 
             starSliderImage.fillAmount = CalculateStarSliderRatio();
+
+            OnDisable();
+            GameEvents.OnLeaderboardLoaded += Refresh;
+            GameEvents.OnSocialLeaderboardLoaded += Refresh;
+            GameEvents.OnLeaderboardLoading += Loading;
+            GameEvents.OnLeaderboardFailed += Failed;
+        }
+
+        private void OnDisable()
+        {
+            GameEvents.OnLeaderboardLoaded -= Refresh;
+            GameEvents.OnSocialLeaderboardLoaded -= Refresh;
+            GameEvents.OnLeaderboardLoading -= Loading;
+            GameEvents.OnLeaderboardFailed -= Failed;
         }
 
         public void onCloseButtonClicked()

@@ -37,6 +37,7 @@ namespace BrataRen.Bounzy
         {
             _player = GameServices.GetTournamentService().GetPlayerLastWeek();
             _hasBadge = (_player != null) && (_player.Badge != 0);
+            _okButton.onClick.RemoveListener(OnClose);
             _okButton.onClick.AddListener(OnClose);
 
             if (_player != null)
@@ -47,6 +48,7 @@ namespace BrataRen.Bounzy
 
                 if (_hasBadge)
                 {
+                    if (_badge != null) Destroy(_badge);
                     _badge = Instantiate(BadgePrefab);
                     _badge.transform.position = new Vector3(0, 135, _badge.transform.position.z);
 

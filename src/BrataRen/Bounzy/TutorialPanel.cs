@@ -185,12 +185,12 @@ namespace BrataRen.Bounzy
                 {
                     blackAlpha.a = roundedSprite.texture.GetPixel(i, j).a;
                     highlightSprite.texture.SetPixel((int)highlightRect.xMin + i, (int)highlightRect.yMin + j, blackAlpha);
-                    blackAlpha.a = roundedSprite.texture.GetPixel(i, (int)roundedSprite.rect.height - j).a;
-                    highlightSprite.texture.SetPixel((int)highlightRect.xMin + i, (int)highlightRect.yMax - j, blackAlpha);
-                    blackAlpha.a = roundedSprite.texture.GetPixel((int)roundedSprite.rect.width - i, (int)roundedSprite.rect.height - j).a;
-                    highlightSprite.texture.SetPixel((int)highlightRect.xMax - i, (int)highlightRect.yMax - j, blackAlpha);
-                    blackAlpha.a = roundedSprite.texture.GetPixel((int)roundedSprite.rect.width - i, j).a;
-                    highlightSprite.texture.SetPixel((int)highlightRect.xMax - i, (int)highlightRect.yMin + j, blackAlpha);
+                    blackAlpha.a = roundedSprite.texture.GetPixel(i, (int)roundedSprite.rect.height - 1 - j).a;
+                    highlightSprite.texture.SetPixel((int)highlightRect.xMin + i, (int)highlightRect.yMax - 1 - j, blackAlpha);
+                    blackAlpha.a = roundedSprite.texture.GetPixel((int)roundedSprite.rect.width - 1 - i, (int)roundedSprite.rect.height - 1 - j).a;
+                    highlightSprite.texture.SetPixel((int)highlightRect.xMax - 1 - i, (int)highlightRect.yMax - 1 - j, blackAlpha);
+                    blackAlpha.a = roundedSprite.texture.GetPixel((int)roundedSprite.rect.width - 1 - i, j).a;
+                    highlightSprite.texture.SetPixel((int)highlightRect.xMax - 1 - i, (int)highlightRect.yMin + j, blackAlpha);
                 }
             }
 

@@ -41,7 +41,7 @@ namespace BrataRen.DataBinding.Core
         {
             targetContext.DeregisterListener(path, OnValueChanged);
             targetContext = context;
-            targetContext.RegisterListener(path, OnValueChanged);
+            value = targetContext.RegisterListener(path, OnValueChanged);
         }
 
         public T GetValue<T>()
@@ -53,7 +53,12 @@ namespace BrataRen.DataBinding.Core
                     return default(T);
                 }
                 
-                return (T) GetValue(typeof(T));
+                object converted = GetValue(typeof(T));
+                if (converted == null && default(T) != null)
+                {
+                    throw new InvalidCastException();
+                }
+                return (T) converted;
             }
             catch (InvalidCastException)
             {

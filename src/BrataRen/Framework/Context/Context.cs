@@ -88,8 +88,8 @@ namespace BrataRen.Framework.Context
 
 		public bool HasContext(String i_contextKey)
 		{
-			// The key must not be null, since Dictionary.ContainsKey throws on null.
-			return initialized && contextMap != null && contextMap.ContainsKey(i_contextKey);
+			// Dictionary.ContainsKey throws on null, so a null key is answered with false here.
+			return initialized && contextMap != null && i_contextKey != null && contextMap.ContainsKey(i_contextKey);
 		}
 
 		public object GetData(String i_contextKey, String i_dataKey)
@@ -112,6 +112,7 @@ namespace BrataRen.Framework.Context
 					// Goes through KeyValueContainer.Put, so an existing value stays unless
 					// i_updateIfExists is true.
 					contextMap [i_contextKey].Put (i_dataKey, i_dataValue, i_updateIfExists);
+					flag = true;
 				} else {
 					flag = false;
 				}

@@ -33,15 +33,19 @@ namespace BrataRen.Framework.Http
 		}
 
 		private IEnumerator Request(String url, byte[] payload, HttpResponseHandler callback){
-			WWW www = (payload == null) ? new WWW(url) : new WWW(url, payload);
-			yield return www;
-			// On failure the callback receives the error text and HttpError.Client. On success it
-			// receives the response body and HttpError.None.
-			if(!www.isDone || www.error != null) {
-				callback(www.error, HttpError.Client);
-				yield break;
+			using (WWW www = (payload == null) ? new WWW(url) : new WWW(url, payload)) {
+				float startTime = Time.realtimeSinceStartup;
+				while(!www.isDone && Time.realtimeSinceStartup - startTime < timeoutValue) {
+					yield return null;
+				}
+				// On failure the callback receives the error text and HttpError.Client. On success it
+				// receives the response body and HttpError.None.
+				if(!www.isDone || www.error != null) {
+					callback(www.error, HttpError.Client);
+					yield break;
+				}
+				callback(www.text, HttpError.None);
 			}
-			callback(www.text, HttpError.None);
 		}
 
 

@@ -191,13 +191,14 @@ namespace BrataRen.Framework.Services.Advertising
             // Each callback is dequeued before it is invoked, so it runs at most once; for
             // example, two callbacks queued on BANNER_SHOWN both run on the first ShowBanner and
             // neither runs on the second.
-            while (_oneTimeListeners[eventType].Count > 0)
+            int pending = _oneTimeListeners[eventType].Count;
+            while (pending-- > 0 && _oneTimeListeners[eventType].Count > 0)
             {
                 Action<AdEvent, AdEventData> listener = _oneTimeListeners[eventType].Dequeue();
                 listener.Invoke(eventType, eventData);
             }
 
-            foreach (Action<AdEvent, AdEventData> listener in _listeners[eventType])
+            foreach (Action<AdEvent, AdEventData> listener in _listeners[eventType].ToArray())
             {
                 listener.Invoke(eventType, eventData);
             }

@@ -67,6 +67,13 @@ namespace BrataRen.Framework.Services.AudioService
           {
             return;
           }
+          foreach (var key in new List<String>(loopingSounds.Keys))
+          {
+            if (loopingSounds[key] == source)
+            {
+              loopingSounds.Remove(key);
+            }
+          }
                 
           source.volume = volume;
           source.loop = isLooping;
@@ -96,6 +103,7 @@ namespace BrataRen.Framework.Services.AudioService
       if(loopingSounds.ContainsKey(effect))
       {
         loopingSounds[effect].Stop();
+        loopingSounds[effect].loop = false;
       }
     }
 
@@ -182,7 +190,7 @@ namespace BrataRen.Framework.Services.AudioService
     /// </summary>
     private AudioSource GiveSource()
     {
-      for (int i = 1; i < audioSources.Count; i++)
+      for (int i = 0; i < audioSources.Count; i++)
       {
         if (!audioSources[i].isPlaying)
         {
@@ -205,7 +213,7 @@ namespace BrataRen.Framework.Services.AudioService
       // The value must be a bool, or the cast throws InvalidCastException.
       _isSfxOn = (bool)currentValue;
       // Start playing or stop looping sounds
-      for (int i = 1; i < audioSources.Count; i++)
+      for (int i = 0; i < audioSources.Count; i++)
       {
         // Sources marked as looping restart their clip from the beginning when effects are turned
         // on, and stop when they are turned off.
@@ -243,6 +251,7 @@ namespace BrataRen.Framework.Services.AudioService
       GameServices.GetDB().RemoveListener<object>(SFX_ENABLED, OnSfxSettingsChanged);
       GameServices.GetDB().RemoveListener<object>(MUSIC_ENABLED, OnMusicSettingsChanged);
       MonoBehaviour.Destroy(audioPlayer);
+      MonoBehaviour.Destroy(musicPlayer);
     }
   }
 }

@@ -249,11 +249,13 @@ namespace BrataRen.Framework.Services.GameBackend
         {
             get
             {
+				if (_persistedDatabaseAdapter == null)	return null;
 				return _persistedDatabaseAdapter.Namespace;
             }
 
             set
             {
+				if (_persistedDatabaseAdapter == null)	return;
 				_persistedDatabaseAdapter.Namespace = value;
             }
         }
@@ -545,7 +547,7 @@ namespace BrataRen.Framework.Services.GameBackend
         //------------------------------------------------------------------------
         public void GetSpecialOffer(Action<SpecialOffer> onSuccess, Action<GameBackendServiceException> onError, bool getFromCacheWhenPossible = true)
         {
-			if (_specialOfferServiceIsEnabled == false)
+			if (_specialOfferServiceIsEnabled == false || _specialOfferService == null)
 			{
 				onError(new GameBackendServiceException("Special Offer Service is not enabled."));
 				return;

@@ -112,18 +112,21 @@ namespace BrataRen.Framework.Services.SocialNetwork.Facebook
         {
             yield return www;
             
+            Texture2D texture = www.error == null ? www.texture : null;
             if (www.error != null)
             {
                 _failureCallback();
             }
-            else if (!!www.texture && www.texture.name == string.Empty && www.texture.height == 8 && www.texture.width == 8)
+            else if (!!texture && texture.name == string.Empty && texture.height == 8 && texture.width == 8)
             {
+                UnityEngine.Object.Destroy(texture);
                 _failureCallback();
             }
-            else if (www.texture != null)
+            else if (texture != null)
             {
-                _successCallback(www.texture);
+                _successCallback(texture);
             }
+            www.Dispose();
         }
     }
 }

@@ -69,7 +69,8 @@ public abstract class ComponentBinding<TComponent, TData> : ComponentBinding
             SetupBinding();
         }
 
-        bindingObject.RegisterValueChangedListener(OnBindingValueChangedEvent);
+        if (bindingObject != null)
+            bindingObject.RegisterValueChangedListener(OnBindingValueChangedEvent);
     }
 
     protected virtual void OnDisable()
@@ -78,7 +79,8 @@ public abstract class ComponentBinding<TComponent, TData> : ComponentBinding
         {
             Debug.LogWarning("Warning: BindingObject is NULL in object: " + this.gameObject.name);
         }
-        bindingObject.DeregisterValueChangedListener(OnBindingValueChangedEvent);
+        if (bindingObject != null)
+            bindingObject.DeregisterValueChangedListener(OnBindingValueChangedEvent);
     }
 
 

@@ -52,6 +52,10 @@ public class ConstData
                 return enemyType.et_yanmo;
             case ConstData.enemy_shitou:
                 return enemyType.et_shitou;
+            case ConstData.enemy_heilong:
+                return enemyType.et_heilong;
+            case ConstData.enemy_honglong:
+                return enemyType.et_honglong;
             default:
                 break;
         }

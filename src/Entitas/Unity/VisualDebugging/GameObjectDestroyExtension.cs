@@ -1,6 +1,6 @@
 /*
- * Extension that destroys a GameObject through Object.Destroy, which Unity carries out at the end
- * of the current frame.
+ * Extension that destroys a GameObject through Object.Destroy in play mode, which Unity carries out
+ * at the end of the current frame, and through Object.DestroyImmediate outside play mode.
  */
 using UnityEngine;
 
@@ -9,7 +9,11 @@ namespace Entitas.Unity.VisualDebugging {
     public static class GameObjectDestroyExtension {
         
         public static void DestroyGameObject(this GameObject gameObject) {
-            Object.Destroy(gameObject);
+            if (Application.isPlaying) {
+                Object.Destroy(gameObject);
+            } else {
+                Object.DestroyImmediate(gameObject);
+            }
         }
     }
 }

@@ -24,6 +24,8 @@ public class FpsDisplay : MonoBehaviour {
     // Update is called once per frame  
     private void Update()
     {
+        if (Time.deltaTime <= 0f)
+            return;
         timeleft -= Time.deltaTime;
         accum += Time.timeScale / Time.deltaTime;
         ++frames;

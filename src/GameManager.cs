@@ -360,7 +360,7 @@ public class GameManager : MonoBehaviour
                 }
                 if (second > 60 * 30)
                 {
-                    m_tiliData.lastTime = BrataRen.Framework.TimeUtils.GetTime();
+                    m_tiliData.lastTime = BrataRen.Framework.TimeUtils.GetTime() - second % (60 * 30);
                     m_tiliData.num += (int)(second / (60 * 30));
                     m_tiliDelay = second % (60 * 30);
                     if (m_tiliData.num >= m_tiliData.max)
@@ -619,6 +619,7 @@ public class GameManager : MonoBehaviour
                     BrataRen.Bounzy.StageUtils.AddRangedEnemyDamageToHappen(damage * -1);
                 }
 
+                _fireballs.Remove(projectile);
                 ObjectPool.GetInstance().ReturnObject(projectile);
             });
         });

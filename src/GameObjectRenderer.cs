@@ -328,7 +328,8 @@ public class GameObjectRenderer
 		
 	public static Bounds GetAggragateBounds (GameObject toFigureOut)
 	{
-		Bounds bounds = new Bounds ();
+		Renderer[] allRenderers = toFigureOut.GetComponentsInChildren<Renderer> (true);
+		Bounds bounds = (allRenderers.Length > 0) ? allRenderers [0].bounds : new Bounds (toFigureOut.transform.position, Vector3.zero);
 		if (toFigureOut.GetComponent<Renderer> () != null) {
 			bounds.Encapsulate (toFigureOut.GetComponent<Renderer> ().bounds);
 		}

@@ -75,7 +75,11 @@ public class HotshotCollisionController : MonoBehaviour {
 						.isTrigger = true;
 					entitasSpell.SetActive(true);
 					particle.SetActive(true);
-					LeanTween.delayedCall(1f, ReturnParticles);
+					LeanTween.delayedCall(1f, () => {
+						particles.Remove(particle);
+						ObjectPool.GetInstance()
+							.ReturnObject(particle);
+					});
 
 					entitasSpell.GetComponent<Rigidbody2D>()
 						.AddForce(500f * direction);
@@ -93,10 +97,14 @@ public class HotshotCollisionController : MonoBehaviour {
 
         if (angleToRight <= 4.5f || angleToLeft <= 4.5f) {
 
-            float newX = Mathf.Sqrt(Mathf.Pow(rb.velocity.x, 2f) - 2 * rb.velocity.y - 1f);
+            float newXSq = Mathf.Pow(rb.velocity.x, 2f) - 2 * Mathf.Abs(rb.velocity.y) - 1f;
 
-            rb.velocity = new Vector2(newX * Mathf.Sign(rb.velocity.x), 
-                rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1f);
+            if (newXSq > 0f) {
+                float newX = Mathf.Sqrt(newXSq);
+
+                rb.velocity = new Vector2(newX * Mathf.Sign(rb.velocity.x), 
+                    rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1f);
+            }
         }
 	}
 

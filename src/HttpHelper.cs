@@ -86,6 +86,7 @@ public class HttpHelper: MonoBehaviour
                 back(true, www.text, objback);
             }
         }
+        www.Dispose();
     }
 
     IEnumerator NEW_GET(string url, Action<bool, string, string> back, string objback)
@@ -111,7 +112,7 @@ public class HttpHelper: MonoBehaviour
                 }
             }
 
-            else if (www.responseCode == 200)
+            else
             {
                 if (back != null)
                 {
@@ -140,6 +141,7 @@ public class HttpHelper: MonoBehaviour
                 back(true, postData.text, objback);
             }
         }
+        postData.Dispose();
     }
 
 
@@ -170,7 +172,7 @@ public class HttpHelper: MonoBehaviour
                 }
             }
 
-            else if (www.responseCode == 200)
+            else
             {
                 if (back != null)
                 {
@@ -208,7 +210,7 @@ public class HttpHelper: MonoBehaviour
                     back(false, www.downloadHandler.text, objback);
                 }
             }
-            else if (www.responseCode == 200)
+            else
             {
                 if (back != null)
                 {

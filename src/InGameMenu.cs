@@ -148,6 +148,8 @@ public class InGameMenu : Menu {
 	void OnDestroy(){
 
 		PauseButton.onClick.RemoveListener(onPauseButtonClicked);
+		UiUtils.OnOpenAttackContainerStatus -= OpenAttackContainer;
+		UiUtils.OnCloseAttackContainerStatus -= CloseAttackContainer;
 		Entitas.Pools.sharedInstance.game.GetGroup(GameMatcher.GameStatus).OnEntityAdded -= OnGameStatusChange;
 	}
 	private void OnGameStatusChange(Group group, Entity entity, int index, IComponent component)

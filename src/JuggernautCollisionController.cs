@@ -56,7 +56,7 @@ public class JuggernautCollisionController : MonoBehaviour
     }
 
     private void OnDestroy() {
-        if (unitLink != null && unitLink.entity != null) {
+        if (unitLink != null && unitLink.entity != null && unitLink.entity.hasJuggernautRemainingDamage) {
             unitLink.entity.RemoveJuggernautRemainingDamage();
         }
         if (Pools.sharedInstance != null && Pools.sharedInstance.game != null) {
@@ -119,7 +119,7 @@ public class JuggernautCollisionController : MonoBehaviour
 
             // velocity direction is same
             if (right <= 4.5f || left <= 4.5f) {
-                float newVelocityX = Mathf.Sqrt ( Mathf.Pow( rigidbody.velocity.x, 2) - 2 * rigidbody.velocity.y - 1 );
+                float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rigidbody.velocity.x, 2) - 2 * Mathf.Abs ( rigidbody.velocity.y ) - 1 ) );
 
                 rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1);
             }

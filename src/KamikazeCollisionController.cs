@@ -71,9 +71,10 @@ public class KamikazeCollisionController : MonoBehaviour
 
         // velocity direction is same
         if (right <= 4.5f || left <= 4.5f) {
-            float newVelocityX = Mathf.Sqrt ( Mathf.Pow( rigidbody.velocity.x, 2) - 2 * rigidbody.velocity.y - 1 );
+            float speed = rigidbody.velocity.magnitude;
+            float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rigidbody.velocity.x, 2) - 2 * Mathf.Abs(rigidbody.velocity.y) - 1 ) );
 
-            rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1);
+            rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1).normalized * speed;
         }
     }
     private void ReturnParticles() {

@@ -158,6 +158,10 @@ public class MainMenu : MenuSystem.Menu
 		tutorialController.InitializeMainMenuTutorials(gameData);
 		GameServices.GetBackendService().AddListener(GameBackendServiceEvent.AUTHENTICATION_SUCCESS, delegate
 		{
+			if (this == null)
+			{
+				return;
+			}
 			GameEvents.OnLeaderboardLoaded += CheckTournamentPopups;
 			GameServices.GetTournamentService().PrepareLeaderBoards();
 			if (GameServices.GetDB().GetBool("trysyncdidiap", false))
@@ -648,6 +652,7 @@ public class MainMenu : MenuSystem.Menu
 		((UnityEventBase)WallButton.onClick).RemoveAllListeners();
 		((UnityEventBase)SettingsButton.onClick).RemoveAllListeners();
 		PlayerUtils.OnPlayerLevelUp -= OnPlayerLevelUp;
+		GameServices.GetLiveEventService().OnEventLoaded -= EventLoadedControls;
 		EventDispatcher.RemoveListener(EventName.EV_buySaleChanged, _UpdateNewUI);
 	}
 }

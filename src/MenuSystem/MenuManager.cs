@@ -46,7 +46,7 @@ namespace MenuSystem {
             foreach (Menu iterMenu in allMenus) {
                 iterMenu.Init(this);
                 // the menu list
-                _menus.Add(iterMenu.type, iterMenu);
+                _menus[iterMenu.type] = iterMenu;
             }
         }
         #endregion
@@ -102,7 +102,8 @@ namespace MenuSystem {
         /// <returns>The menu.</returns>
         /// <param name="type">The type of menu to present.</param>
         public Menu PresentMenu(MenuType type) {
-            Menu requestedMenu = _menus[type];
+            Menu requestedMenu;
+            _menus.TryGetValue(type, out requestedMenu);
             Menu presentingMenu = activeMenu;
 
             if (requestedMenu == null) {

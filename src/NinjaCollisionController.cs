@@ -51,7 +51,7 @@ public class NinjaCollisionController : MonoBehaviour
     }
 
     private void OnDestroy() {
-        if (unitLink != null && unitLink.entity != null) {
+        if (unitLink != null && unitLink.entity != null && unitLink.entity.hasNinjaHero) {
             unitLink.entity.RemoveNinjaHero();
         }
         if (Pools.sharedInstance != null && Pools.sharedInstance.game != null) {
@@ -92,7 +92,10 @@ public class NinjaCollisionController : MonoBehaviour
                     }
                     particle.SetActive(true);
                     particles.Add(particle);
-                    LeanTween.delayedCall(1.0f, ReturnParticles);
+                    LeanTween.delayedCall(1.0f, () => {
+                        particles.Remove(particle);
+                        ObjectPool.GetInstance().ReturnObject(particle);
+                    });
                 }
 
                 // Hit event
@@ -126,7 +129,7 @@ public class NinjaCollisionController : MonoBehaviour
 
             // velocity direction is same
             if (right <= 4.5f || left <= 4.5f) {
-                float newVelocityX = Mathf.Sqrt ( Mathf.Pow( rigidbody.velocity.x, 2) - 2 * rigidbody.velocity.y - 1 );
+                float newVelocityX = Mathf.Sqrt ( Mathf.Max(0f, Mathf.Pow( rigidbody.velocity.x, 2) - 2 * Mathf.Abs(rigidbody.velocity.y) - 1) );
 
                 rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1);
             }

@@ -48,6 +48,11 @@ internal class NotificationProvider : INotification, IProvider
                 UnityEngine.Debug.Log("[NotificationProvider] " + (!value ? "Disabling" : "Enabling") + " notifications!");
                 this._isEnabled = value;
                 GameServices.GetDB().SetBool(SettingsType.NOTIFICATIONS_ENABLED.ToString(), value, true);
+                if (value)
+                {
+                    SceneAttachment.RemovePauseListener(new Action<bool>(this.OnPause));
+                    this.StartService();
+                }
             }
         }
     }
@@ -82,7 +87,10 @@ internal class NotificationProvider : INotification, IProvider
     {
         SceneAttachment.RemovePauseListener(new Action<bool>(this.OnPause));
         this.CancelAll();
-        this.SetNotifications();
+        if (this._isEnabled)
+        {
+            this.SetNotifications();
+        }
         GameServices.GetDB().SetLong("n_day1timestamp", this.day1timestamp, true);
         GameServices.GetDB().SetLong("n_day3timestamp", this.day3timestamp, true);
         GameServices.GetDB().SetLong("n_day7timestamp", this.day7timestamp, true);

@@ -271,8 +271,7 @@ public class OutLog : MonoBehaviour {
 				});
 				InputGUI("金币数量", ref m_sCurrency, () => {
 					int value = 0;
-					int.TryParse(m_sCurrency, out value);
-					if(value >= 0)
+					if(int.TryParse(m_sCurrency, out value) && value >= 0)
 					{
 						BrataRen.Bounzy.PlayerUtils.SetCurrency(BrataRen.Bounzy.Currency.Soft, value, true);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -283,8 +282,7 @@ public class OutLog : MonoBehaviour {
 				});
 				InputGUI("钻石数量", ref m_hCurrency, () => {
 					int value = 0;
-					int.TryParse(m_hCurrency, out value);
-					if(value >= 0)
+					if(int.TryParse(m_hCurrency, out value) && value >= 0)
 					{
 						BrataRen.Bounzy.PlayerUtils.SetCurrency(BrataRen.Bounzy.Currency.Hard, value, true);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -295,8 +293,7 @@ public class OutLog : MonoBehaviour {
 				});
 				InputGUI("体力值", ref m_tili, () => {
 					int value = 0;
-					int.TryParse(m_tili, out value);
-					if(value >= 0)
+					if(int.TryParse(m_tili, out value) && value >= 0)
 					{
 						GameManager.Instance.SetTili(value);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -332,8 +329,7 @@ public class OutLog : MonoBehaviour {
 				});
 				InputGUI("前线等级", ref m_fPower, () => {
 					int value = 0;
-					int.TryParse(m_fPower, out value);
-					if(value >= 0)
+					if(int.TryParse(m_fPower, out value) && value >= 0)
 					{
 						BrataRen.Bounzy.UnitUtils.ChangeUnitsLevel(BrataRen.Bounzy.UnitType.Frontline, value);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -344,8 +340,7 @@ public class OutLog : MonoBehaviour {
 				});
 				InputGUI("后防等级", ref m_bPower, () => {
 					int value = 0;
-					int.TryParse(m_bPower, out value);
-					if(value >= 0)
+					if(int.TryParse(m_bPower, out value) && value >= 0)
 					{
 						BrataRen.Bounzy.UnitUtils.ChangeUnitsLevel(BrataRen.Bounzy.UnitType.Backside, value);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -357,8 +352,7 @@ public class OutLog : MonoBehaviour {
 				GUILayout.Space(height);
 				InputGUI("魔法学院等级", ref m_magicLevel, () => {
 					int value = 0;
-					int.TryParse(m_magicLevel, out value);
-					if(value >= 0)
+					if(int.TryParse(m_magicLevel, out value) && value >= 0)
 					{
 						BrataRen.Bounzy.PlayerUtils.SetMagicWellLevel(value);
 						BrataRen.Bounzy.PlayerUtils.UpdateContext();
@@ -372,8 +366,7 @@ public class OutLog : MonoBehaviour {
 					string unitLevel = m_unitLevels[i];
 					InputGUI(((m_UnitDatas[i].heroUnitType == BrataRen.Bounzy.HeroUnitType.Frontline) ? "前线技能:" : "后防技能") + m_UnitDatas[i].name, ref unitLevel, () => {
 						int value = 0;
-						int.TryParse(unitLevel, out value);
-						if(value >= 0)
+						if(int.TryParse(unitLevel, out value) && value >= 0)
 						{
 							m_UnitDatas[i].level = value;
 							BrataRen.Bounzy.PlayerUtils.Save();

@@ -48,7 +48,10 @@ public class PagedScrollRect : ScrollRect
     public void Init(int pageCount)
     {
         this.pageCount = pageCount;
-        indicatorPanel.Init(pageCount);
+        if(indicatorPanel != null)
+        {
+            indicatorPanel.Init(pageCount);
+        }
     }
 
     public override void OnBeginDrag(PointerEventData eventData)
@@ -88,9 +91,14 @@ public class PagedScrollRect : ScrollRect
 
 
         // Scroll back
-        if(Mathf.Abs(diff) < threshold || diff < 0) 
+        if(Mathf.Abs(diff) < threshold) 
         {
-            // A leftward or too-short drag lands on the floored page. Dragging left from page 2 to
+            // A too-short drag returns to the page where the drag started.
+            pageIndex = Mathf.RoundToInt(startingNormalizedPosition * (pageCount - 1));
+        }
+        else if(diff < 0)
+        {
+            // A leftward drag lands on the floored page. Dragging left from page 2 to
             // 1.7 pages floors to page 1, so the view moves back one page.
             pageIndex = pageIndexWithFractional;
         }

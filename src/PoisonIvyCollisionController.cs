@@ -82,7 +82,7 @@ public class PoisonIvyCollisionController : MonoBehaviour
 
         // velocity direction is same
         if (right <= 4.5f || left <= 4.5f) {
-            float newVelocityX = Mathf.Sqrt ( Mathf.Pow( rb.velocity.x, 2) - 2 * rb.velocity.y - 1 );
+            float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rb.velocity.x, 2) - 2 * Mathf.Abs(rb.velocity.y) - 1 ) );
 
             rb.velocity = new Vector2 (newVelocityX * Mathf.Sign(rb.velocity.x) , rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1);
         }

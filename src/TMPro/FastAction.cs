@@ -45,8 +45,9 @@ namespace TMPro
             LinkedListNode<Action> node = delegates.First;
             while(node != null)
             {
+                LinkedListNode<Action> next = node.Next;
                 node.Value();
-                node = node.Next;
+                node = next;
             }   
         }
     }
@@ -84,8 +85,9 @@ namespace TMPro
             LinkedListNode<Action<A>> node = delegates.First;
             while(node != null)
             {
+                LinkedListNode<Action<A>> next = node.Next;
                 node.Value(a);
-                node = node.Next;
+                node = next;
             }   
         }
     }
@@ -125,8 +127,9 @@ namespace TMPro
             LinkedListNode<Action<A, B>> node = delegates.First;
             while(node != null)
             {
+                LinkedListNode<Action<A, B>> next = node.Next;
                 node.Value(a, b);
-                node = node.Next;
+                node = next;
             }   
         }
     }
@@ -165,8 +168,9 @@ namespace TMPro
             LinkedListNode<Action<A, B, C>> node = delegates.First;
             while(node != null)
             {
+                LinkedListNode<Action<A, B, C>> next = node.Next;
                 node.Value(a, b, c);
-                node = node.Next;
+                node = next;
             }   
         }
     }

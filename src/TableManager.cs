@@ -29,7 +29,7 @@ public class table_angles
             int r = UnityEngine.Random.Range(0, 100);
             UnityEngine.Debug.Log("wave = " + wave + "; r=" + r);
 
-            if (r <= node.chance)
+            if (r < node.chance)
             {
                 return node;
             }

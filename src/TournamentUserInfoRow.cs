@@ -41,7 +41,7 @@ public class TournamentUserInfoRow : MonoBehaviour
                  {
                      profilePic.sprite = defaultSprite;
 
-                     if (this.data.SocialUser.SocialNetworkUserId.Equals(data.SocialUser.SocialNetworkUserId))
+                     if (this.data.IsSocialUser && this.data.SocialUser.SocialNetworkUserId.Equals(data.SocialUser.SocialNetworkUserId))
                      {
                          profilePic.sprite = Util.CreateDefaultSpriteFromTexture(tex);
                      }

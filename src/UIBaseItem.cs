@@ -155,9 +155,6 @@ public class UIBaseItem : MonoBehaviour
 
     protected void updateActions()
     {
-        m_actionsDel.Clear();
-        m_actionsAdd.Clear();
-
         foreach (var a in m_actions)
         {
             // Skips an action already queued for removal in this pass, such as one stopped by an

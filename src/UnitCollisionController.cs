@@ -52,12 +52,12 @@ public class UnitCollisionController : MonoBehaviour
         float fromUp = Vector3.Angle(Vector3.up, rb.velocity);
         if (fromRight <= 4.5f || fromLeft <= 4.5f)
         {
-            float newX = Mathf.Sqrt(Mathf.Pow(rb.velocity.x, 2) - 2 * rb.velocity.y - 1);
+            float newX = Mathf.Sqrt(Mathf.Max(0f, Mathf.Pow(rb.velocity.x, 2) - 2 * Mathf.Abs(rb.velocity.y) - 1));
             rb.velocity = new Vector2(newX * Mathf.Sign(rb.velocity.x), rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1f);
         } 
         else if (fromUp < 4.5f)
         {
-            float newY = Mathf.Sqrt(Mathf.Pow(rb.velocity.y, 2) - 2 * rb.velocity.x - 1);
+            float newY = Mathf.Sqrt(Mathf.Max(0f, Mathf.Pow(rb.velocity.y, 2) - 2 * Mathf.Abs(rb.velocity.x) - 1));
             rb.velocity = new Vector2(rb.velocity.x + Mathf.Sign(rb.velocity.x) * 1f, newY * Mathf.Sign(rb.velocity.y));
         }
     }

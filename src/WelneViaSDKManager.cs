@@ -61,7 +61,19 @@ public class WelneViaSDKManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android && mtaManager != null)
         {
             Debug.Log("ReportCustomKVEvent:" + _event.ToString());
-            currentActivity.Call("trackCustomKVEvent", new object[2] { _event.ToString(), WelneViaMTAManager.DictToJavaProperties(dict) });
+            object props = WelneViaMTAManager.DictToJavaProperties(dict);
+            try
+            {
+                currentActivity.Call("trackCustomKVEvent", new object[2] { _event.ToString(), props });
+            }
+            finally
+            {
+                IDisposable disposableProps = props as IDisposable;
+                if (disposableProps != null)
+                {
+                    disposableProps.Dispose();
+                }
+            }
         }
     }
 

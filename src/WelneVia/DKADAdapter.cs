@@ -170,14 +170,15 @@ namespace WelneVia
 
         void FireListeners(AdEvent eventType, AdEventData eventData)
         {
-            foreach (var onceCallback in _oneTimeListeners[eventType])
+            var onceCallbacks = _oneTimeListeners[eventType].ToArray();
+            _oneTimeListeners[eventType].Clear();
+
+            foreach (var onceCallback in onceCallbacks)
             {
                 onceCallback(eventType, eventData);
             }
 
-            _oneTimeListeners[eventType].Clear();
-
-            foreach (var callback in _listeners[eventType])
+            foreach (var callback in _listeners[eventType].ToArray())
             {
                 callback(eventType, eventData);
             }

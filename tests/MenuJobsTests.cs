@@ -219,6 +219,8 @@ namespace Game.Tests
 			Assert.Contains("gui label: Begin to collect log:", screen);
 			Session.Run("gui pick Config", "gui type 5000 after 金币数量", "gui press 修改 after 金币数量");
 			Assert.Equal(5000, Saved().softCurrency);
+			Session.Run("gui type abc after 金币数量", "gui press 修改 after 金币数量");
+			Assert.Equal(5000, Saved().softCurrency);
 		}
 
 		[Fact]

@@ -138,6 +138,8 @@ namespace Game.Tests
 			Assert.Equal(GameStatus.WAITING_INPUT, Status);
 			Assert.Equal(5, Diamonds);
 			Assert.True(Struck(enemies));
+			// The strike's explosions went back to the pool with its turn.
+			Assert.Null(GameObject.Find("Meteor4(Clone)"));
 		}
 	}
 }

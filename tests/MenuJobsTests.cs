@@ -139,6 +139,9 @@ namespace Game.Tests
 			Assert.Equal(Resources.Load<TextAsset>("Data/credits").text, Ui("credits"));
 			Session.Run("wait 30");
 			Assert.Equal(MenuType.Main, Active());
+			// Closed at once, they start no scroll that closes the menu below later.
+			Session.Run("click MainMenu.OnAboutButtonClicked", "button CreditsMenu.BackButton", "wait 30");
+			Assert.Equal(MenuType.Main, Active());
 
 			log = Session.Run("click MainMenu.OnHatSelectButtonClicked", "wait 1", "click HatSelectPopup.SelectHat HatTurban", "button HatSelectPopup.CloseButton", "wait 1");
 			Assert.Equal("HatTurban", GameServices.GetDB().GetString("selected_hat_id", null));

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9 treasury and chests, J17 ads: a returning player's banked chests, their timer, the ways to open them, and the ads.
+	// Treasury and chests, and ads: a returning player's banked chests, their timer, the ways to open them, and the ads.
 	[Collection("Game")]
 	public class ChestAndAdTests
 	{

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J14 stamina, J15 daily sign-in, J16 sale and store, J20 notifications, analytics and review (J21: ServicesTests).
+	// Stamina, daily sign-in, sale and store, notifications, analytics and review (the player server: ServicesTests).
 	[Collection("Game")]
 	public class EconomyTests
 	{

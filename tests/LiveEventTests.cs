@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J19 the live event: loaded at start, its map, its stages played through EventGameController, and the join rule.
+	// The live event: loaded at start, its map, its stages played through EventGameController, and the join rule.
 	[Collection("Game")]
 	public class LiveEventTests
 	{

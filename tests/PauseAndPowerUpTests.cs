@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J4 pause in game and J5 power-ups, through the host's scene, as a returning player who reached the stage.
+	// Pause in game and power-ups, through the host's scene, as a returning player who reached the stage.
 	[Collection("Game")]
 	public class PauseAndPowerUpTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J2 play a stage and J3 end it, through the host's scene: a new player is sent straight into stage 1.
+	// Play a stage and end it, through the host's scene: a new player is sent straight into stage 1.
 	[Collection("Game")]
 	public class PlayStageTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The tournament, Facebook and share jobs (J10-J12) through the host's scene, and the rules they rest on.
+	// The tournament, Facebook and share jobs through the host's scene, and the rules they rest on.
 	[Collection("Game")]
 	public class SocialTests
 	{

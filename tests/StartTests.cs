@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J1: the start, as the host plays the engine's part.
+	// The start, as the host plays the engine's part.
 	[Collection("Game")]
 	public class StartTests
 	{

@@ -34,31 +34,31 @@ public class HttpHelper: MonoBehaviour
         DontDestroyOnLoad(this);
     }
 
-    public void HttpGet(string url, Action<bool, string, string> back, string objback = "")
+    public void HttpGet(string url, Action<bool, string, string> callback, string objback = "")
     {
-        StartCoroutine(GET(url, back, objback));
+        StartCoroutine(GET(url, callback, objback));
     }
 
-    public Coroutine HttpPost(string url, byte[] data, Action<bool, string, string> back, string objback = "")
+    public Coroutine HttpPost(string url, byte[] data, Action<bool, string, string> callback, string objback = "")
     {
-        Coroutine proxy = StartCoroutine(POST(url, data, back, objback));
+        Coroutine proxy = StartCoroutine(POST(url, data, callback, objback));
         return proxy;
     }
 
-    public void Http_NewGet(string url, Action<bool, string, string> back, string objback = "")
+    public void Http_NewGet(string url, Action<bool, string, string> callback, string objback = "")
     {
-        StartCoroutine(NEW_GET(url, back, objback));
+        StartCoroutine(NEW_GET(url, callback, objback));
     }
 
-    public Coroutine Http_NewPost(string url, byte[] data, Action<bool, string, string> back, string objback = "")
+    public Coroutine Http_NewPost(string url, byte[] data, Action<bool, string, string> callback, string objback = "")
     {
-        Coroutine proxy = StartCoroutine(NEW_POST(url, data, back, objback));
+        Coroutine proxy = StartCoroutine(NEW_POST(url, data, callback, objback));
         return proxy;
     }
 
-    public Coroutine Http_NewPost(string url, string data, Action<bool, string, string> back, string objback = "")
+    public Coroutine Http_NewPost(string url, string data, Action<bool, string, string> callback, string objback = "")
     {
-        Coroutine proxy = StartCoroutine(NEW_POST(url, data, back, objback));
+        Coroutine proxy = StartCoroutine(NEW_POST(url, data, callback, objback));
         return proxy;
     }
 
@@ -67,29 +67,29 @@ public class HttpHelper: MonoBehaviour
         StopCoroutine(c);
     }
 
-    IEnumerator GET(string url, Action<bool, string, string> back, string objback)
+    IEnumerator GET(string url, Action<bool, string, string> callback, string objback)
     {
         WWW www = new WWW(url);
         yield return www;
         if (www.error != null)
         {
-            if (back != null)
+            if (callback != null)
             {
                 Debug.LogWarning(www.error);
-                back(false, www.error, objback);
+                callback(false, www.error, objback);
             }
         }
         else
         {
-            if (back != null)
+            if (callback != null)
             {
-                back(true, www.text, objback);
+                callback(true, www.text, objback);
             }
         }
         www.Dispose();
     }
 
-    IEnumerator NEW_GET(string url, Action<bool, string, string> back, string objback)
+    IEnumerator NEW_GET(string url, Action<bool, string, string> callback, string objback)
     {
         using (UnityWebRequest www = UnityWebRequest.Get(url))
         {
@@ -97,55 +97,55 @@ public class HttpHelper: MonoBehaviour
 
             if (www.error != null)
             {
-                if (back != null)
+                if (callback != null)
                 {
                     Debug.LogWarning(www.error);
-                    back(false, www.error, objback);
+                    callback(false, www.error, objback);
                 }
             }
             else if (www.isHttpError)
             {
                 Debug.Log(www.downloadHandler.text);
-                if (back != null)
+                if (callback != null)
                 {
-                    back(false, www.downloadHandler.text, objback);
+                    callback(false, www.downloadHandler.text, objback);
                 }
             }
 
             else
             {
-                if (back != null)
+                if (callback != null)
                 {
-                    back(true, www.downloadHandler.text, objback);
+                    callback(true, www.downloadHandler.text, objback);
                 }
             }
         }
     }
 
-    IEnumerator POST(string _url, byte[] data, Action<bool, string, string> back, string objback)
+    IEnumerator POST(string _url, byte[] data, Action<bool, string, string> callback, string objback)
     {
         WWW postData = new WWW(_url, data);
         yield return postData;
         if (postData.error != null)
         {
-            if (back != null)
+            if (callback != null)
             {
                 Debug.LogWarning(postData.error);
-                back(false, postData.error, objback);
+                callback(false, postData.error, objback);
             }
         }
         else
         {
-            if (back != null)
+            if (callback != null)
             {
-                back(true, postData.text, objback);
+                callback(true, postData.text, objback);
             }
         }
         postData.Dispose();
     }
 
 
-    IEnumerator NEW_POST(string url, byte[] data, Action<bool, string, string> back, string objback, string type = "application/json")
+    IEnumerator NEW_POST(string url, byte[] data, Action<bool, string, string> callback, string objback, string type = "application/json")
     {
         using (UnityWebRequest www = new UnityWebRequest(url, "POST"))
         {
@@ -158,31 +158,31 @@ public class HttpHelper: MonoBehaviour
             if (www.isNetworkError)
             {
                 Debug.Log(www.error);
-                if (back != null)
+                if (callback != null)
                 {
-                    back(false, www.error, objback);
+                    callback(false, www.error, objback);
                 }
             }
             else if (www.isHttpError)
             {
                 Debug.Log(www.downloadHandler.text);
-                if (back != null)
+                if (callback != null)
                 {
-                    back(false, www.downloadHandler.text, objback);
+                    callback(false, www.downloadHandler.text, objback);
                 }
             }
 
             else
             {
-                if (back != null)
+                if (callback != null)
                 {
-                    back(true, www.downloadHandler.text, objback);
+                    callback(true, www.downloadHandler.text, objback);
                 }
             }
         }
     }
 
-    IEnumerator NEW_POST(string url, string data, Action<bool, string, string> back, string objback)
+    IEnumerator NEW_POST(string url, string data, Action<bool, string, string> callback, string objback)
     {
         using (UnityWebRequest www = new UnityWebRequest(url, "POST"))
         {
@@ -197,24 +197,24 @@ public class HttpHelper: MonoBehaviour
             if (www.isNetworkError)
             {
                 Debug.Log(www.error);
-                if (back != null)
+                if (callback != null)
                 {
-                    back(false, www.error, objback);
+                    callback(false, www.error, objback);
                 }
             }
             else if (www.isHttpError)
             {
                 Debug.Log(www.downloadHandler.text);
-                if (back != null)
+                if (callback != null)
                 {
-                    back(false, www.downloadHandler.text, objback);
+                    callback(false, www.downloadHandler.text, objback);
                 }
             }
             else
             {
-                if (back != null)
+                if (callback != null)
                 {
-                    back(true, www.downloadHandler.text, objback);
+                    callback(true, www.downloadHandler.text, objback);
                 }
             }
         }

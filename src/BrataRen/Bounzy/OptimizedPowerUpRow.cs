@@ -103,9 +103,9 @@ namespace BrataRen.Bounzy
                         break;
                 }
                 ToggleSettings(false);
-                WelneViaSDKManager.instance.ShowVideoAd((_b) =>
+                WelneViaSDKManager.instance.ShowVideoAd((watched) =>
                 {
-                    if (_b)
+                    if (watched)
                     {
                         AnalyticsUtils.SendUIEvent("rewarded", "ingame_menu");
                         StageUtils.UsePowerUp(PowerUpFactory.Instance.GetPowerUpId(powerUpIdInt));

@@ -89,9 +89,9 @@ namespace BrataRen.Bounzy
         {
             UiUtils.UpdateRewardedStatus(false);
             AnalyticsUtils.SendUIEvent("extra_gold_rewarded", "stage_completed");
-            WelneViaSDKManager.instance.ShowVideoAd(b =>
+            WelneViaSDKManager.instance.ShowVideoAd(watched =>
             {
-                if (b)
+                if (watched)
                 {
                     AnalyticsUtils.SendUIEvent("rewarded", "stage_completed");
                     GameServices.GetAudioService().PlayEffect("uitap", 1f, 1f, false);

@@ -11,7 +11,6 @@ using BrataRen.Framework.Services.GameBackend.Persistency;
 using BrataRen.Framework.Services.GameBackend.LiveEvent;
 using MenuSystem;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Linq;
 using yunCore;
@@ -102,53 +101,53 @@ public class MainMenu : MenuSystem.Menu
 	// Use this for initialization
 	private void Start()
 	{
-		((UnityEvent)PlayButton.onClick).AddListener(OnPlayButtonClicked);
-		((UnityEvent)BarracksButton.onClick).AddListener((UnityAction)delegate
+		PlayButton.onClick.AddListener(OnPlayButtonClicked);
+		BarracksButton.onClick.AddListener(delegate
 		{
 			OnMenuButtonClicked(MenuSystem.MenuType.Barracks, "barracks");
 		});
 		if (ConstData.SUPORT_IAP)
 		{
-			((UnityEvent)StoreButton.onClick).AddListener((UnityAction)delegate
+			StoreButton.onClick.AddListener(delegate
 			{
 				OnMenuButtonClicked(MenuSystem.MenuType.Store, "shop_store");
 			});
-			((UnityEvent)StoreButton.onClick).AddListener(OnStoreButtonClicked);
-			((UnityEvent)GoldButton.onClick).AddListener((UnityAction)delegate
+			StoreButton.onClick.AddListener(OnStoreButtonClicked);
+			GoldButton.onClick.AddListener(delegate
 			{
 				OnMenuButtonClicked(MenuSystem.MenuType.Store, "coin_store");
 			});
-			((UnityEvent)GoldButton.onClick).AddListener(OnStoreButtonClicked);
-			((UnityEvent)DiamondButton.onClick).AddListener((UnityAction)delegate
+			GoldButton.onClick.AddListener(OnStoreButtonClicked);
+			DiamondButton.onClick.AddListener(delegate
 			{
 				OnMenuButtonClicked(MenuSystem.MenuType.Store, "diamond_store");
 			});
-			((UnityEvent)DiamondButton.onClick).AddListener(OnStoreButtonClicked);
+			DiamondButton.onClick.AddListener(OnStoreButtonClicked);
 		}
-		((UnityEvent)WallButton.onClick).AddListener((UnityAction)delegate
+		WallButton.onClick.AddListener(delegate
 		{
 			OnMenuButtonClicked(MenuSystem.MenuType.Wall, "wall");
 		});
-		((UnityEvent)SettingsButton.onClick).AddListener(OnSettingsClicked);
-		((UnityEvent)MusicButton.onClick).AddListener((UnityAction)delegate
+		SettingsButton.onClick.AddListener(OnSettingsClicked);
+		MusicButton.onClick.AddListener(delegate
 		{
 			ToggleSettingsBool(SettingsType.MUSIC);
 		});
-		((UnityEvent)SoundButton.onClick).AddListener((UnityAction)delegate
+		SoundButton.onClick.AddListener(delegate
 		{
 			ToggleSettingsBool(SettingsType.SFX);
 		});
-		((UnityEvent)AboutButton.onClick).AddListener(OnAboutButtonClicked);
-		((UnityEvent)SupportButton.onClick).AddListener(OnSupportButtonClicked);
-		((UnityEvent)LanguageButton.onClick).AddListener(OnLanguageButtonClicked);
-		((UnityEvent)FacebookLogoutButton.onClick).AddListener(OnFacebookLogoutButtonClicked);
-		((UnityEvent)MagicWellButton.onClick).AddListener(OnMagicWellButtonClicked);
-		((UnityEvent)MagicWellLockButton.onClick).AddListener(OnMagicWellButtonClicked);
-		((UnityEvent)TreasuryButton.onClick).AddListener(OnTreasuryButtonClicked);
-		((UnityEvent)TournamentButton.onClick).AddListener(OnTournamentButtonClicked);
-		((UnityEvent)FacebookButton.onClick).AddListener(OnFacebookButtonClicked);
-		((UnityEvent)LiveEventButton.onClick).AddListener(OnLiveEventButtonClicked);
-		((UnityEvent)HatSelectButton.onClick).AddListener(OnHatSelectButtonClicked);
+		AboutButton.onClick.AddListener(OnAboutButtonClicked);
+		SupportButton.onClick.AddListener(OnSupportButtonClicked);
+		LanguageButton.onClick.AddListener(OnLanguageButtonClicked);
+		FacebookLogoutButton.onClick.AddListener(OnFacebookLogoutButtonClicked);
+		MagicWellButton.onClick.AddListener(OnMagicWellButtonClicked);
+		MagicWellLockButton.onClick.AddListener(OnMagicWellButtonClicked);
+		TreasuryButton.onClick.AddListener(OnTreasuryButtonClicked);
+		TournamentButton.onClick.AddListener(OnTournamentButtonClicked);
+		FacebookButton.onClick.AddListener(OnFacebookButtonClicked);
+		LiveEventButton.onClick.AddListener(OnLiveEventButtonClicked);
+		HatSelectButton.onClick.AddListener(OnHatSelectButtonClicked);
 		PlayerUtils.OnPlayerLevelUp += OnPlayerLevelUp;
 		UpdateUI();
 		GameServices.GetAudioService().SetMusic(Music.Menu);
@@ -171,7 +170,7 @@ public class MainMenu : MenuSystem.Menu
 					GameServices.GetDB().SetBool("trysyncdidiap", false, true);
 				}, delegate(GameBackendServiceException gameBackendServiceException)
 				{
-					Debug.Log((object)("[MainMenu] Could not set didIAP: " + gameBackendServiceException.Message));
+					Debug.Log("[MainMenu] Could not set didIAP: " + gameBackendServiceException.Message);
 					GameServices.GetDB().SetBool("trysyncdidiap", true, true);
 				});
 			}
@@ -183,11 +182,11 @@ public class MainMenu : MenuSystem.Menu
 					{
 						PlayerUtils.SetDidIAP(value: true, save: true);
 						GameServices.GetAdManager().HideBanner();
-						Debug.Log((object)("[MainMenu] Got didIAP: " + key + ": " + val));
+						Debug.Log("[MainMenu] Got didIAP: " + key + ": " + val);
 					}
 				}, delegate(GameBackendServiceException gameBackendServiceException)
 				{
-					Debug.Log((object)("[MainMenu] Could not get didIAP: " + gameBackendServiceException.Message));
+					Debug.Log("[MainMenu] Could not get didIAP: " + gameBackendServiceException.Message);
 				});
 			}
 		});
@@ -352,9 +351,9 @@ public class MainMenu : MenuSystem.Menu
 		}
 		for (int i = 0; i < SettingsButtons.Length; i++)
 		{
-			((Component)SettingsButtons[i]).gameObject.SetActive(value);
+			SettingsButtons[i].gameObject.SetActive(value);
 		}
-		LeanTween.rotateAround(settingsImage, Vector3.forward, 180f * (float)((!isSettingsOn) ? 1 : (-1)), 0.2f);
+		LeanTween.rotateAround(settingsImage, Vector3.forward, 180f * ((!isSettingsOn) ? 1 : (-1)), 0.2f);
 	}
 
 	private void OnAboutButtonClicked()
@@ -422,24 +421,24 @@ public class MainMenu : MenuSystem.Menu
 
 	private void UpdateUI()
 	{
-		((Component)BarracksBadge).gameObject.SetActive(PlayerUtils.CanUpgradeBarracks());
-		((Component)WallBadge).gameObject.SetActive(PlayerUtils.CanUpgradeWall() == UpgradeInfo.AVAILABLE);
-		((Component)MagicWellBadge).gameObject.SetActive(PlayerUtils.CanUpgradeMagicWell() == UpgradeInfo.AVAILABLE || UnitUtils.CanUpgradeHeroes());
+		BarracksBadge.gameObject.SetActive(PlayerUtils.CanUpgradeBarracks());
+		WallBadge.gameObject.SetActive(PlayerUtils.CanUpgradeWall() == UpgradeInfo.AVAILABLE);
+		MagicWellBadge.gameObject.SetActive(PlayerUtils.CanUpgradeMagicWell() == UpgradeInfo.AVAILABLE || UnitUtils.CanUpgradeHeroes());
 		liveEventButtonContainer.SetActive(PlayerUtils.CanSeeEvent() && GameServices.GetLiveEventService().IsEventLoaded());
 		if (liveEventButtonContainer.activeSelf)
 		{
 			AnalyticsUtils.SendLiveEventFunnelEvent("visible");
 		}
-		Image sound_image = ((Component)((Component)SoundButton).transform.GetChild(0)).GetComponent<Image>();
-		Image sound_image_background = ((Component)((Component)SoundButton).transform).GetComponent<Image>();
+		Image sound_image = SoundButton.transform.GetChild(0).GetComponent<Image>();
+		Image sound_image_background = SoundButton.transform.GetComponent<Image>();
 		sound_image.sprite = ( GameServices.GetAudioService().IsMuted() ? SoundSprites.offSprite : SoundSprites.onSprite );
 		sound_image_background.sprite = (GameServices.GetAudioService().IsMuted() ? BackgroundSprites.offSprite : BackgroundSprites.onSprite);
-		Image music_image = ((Component)((Component)MusicButton).transform.GetChild(0)).GetComponent<Image>();
-		Image music_image_background = ((Component)((Component)MusicButton).transform).GetComponent<Image>();
+		Image music_image = MusicButton.transform.GetChild(0).GetComponent<Image>();
+		Image music_image_background = MusicButton.transform.GetComponent<Image>();
 		music_image.sprite = ( GameServices.GetAudioService().IsMusicMuted() ? MusicSprites.offSprite : MusicSprites.onSprite );
 		music_image_background.sprite = (GameServices.GetAudioService().IsMusicMuted() ? BackgroundSprites.offSprite : BackgroundSprites.onSprite);
-		((Component)magicWellLock).gameObject.SetActive(PlayerUtils.GetMagicWellLevel() == 0);
-		((Component)MagicWellButton).gameObject.SetActive(!(PlayerUtils.GetMagicWellLevel() == 0));
+		magicWellLock.gameObject.SetActive(PlayerUtils.GetMagicWellLevel() == 0);
+		MagicWellButton.gameObject.SetActive(!(PlayerUtils.GetMagicWellLevel() == 0));
 		m_magicwellLockLevel.text = PlayerUtils.GetGame().player.commander.magicWell.unlockOnCommanderLevel.ToString();
 		PlayerUtils.UpdateContext();
 
@@ -645,12 +644,12 @@ public class MainMenu : MenuSystem.Menu
 
 	private void OnDestroy()
 	{
-		((UnityEventBase)PlayButton.onClick).RemoveAllListeners();
-		((UnityEventBase)BarracksButton.onClick).RemoveAllListeners();
-		((UnityEventBase)StoreButton.onClick).RemoveAllListeners();
-		((UnityEventBase)TreasuryButton.onClick).RemoveAllListeners();
-		((UnityEventBase)WallButton.onClick).RemoveAllListeners();
-		((UnityEventBase)SettingsButton.onClick).RemoveAllListeners();
+		PlayButton.onClick.RemoveAllListeners();
+		BarracksButton.onClick.RemoveAllListeners();
+		StoreButton.onClick.RemoveAllListeners();
+		TreasuryButton.onClick.RemoveAllListeners();
+		WallButton.onClick.RemoveAllListeners();
+		SettingsButton.onClick.RemoveAllListeners();
 		PlayerUtils.OnPlayerLevelUp -= OnPlayerLevelUp;
 		GameServices.GetLiveEventService().OnEventLoaded -= EventLoadedControls;
 		EventDispatcher.RemoveListener(EventName.EV_buySaleChanged, _UpdateNewUI);

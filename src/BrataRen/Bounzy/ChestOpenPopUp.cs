@@ -151,7 +151,7 @@ namespace BrataRen.Bounzy
 
 					Tweens = LeanTween.move(gold, new Vector3(-0.58f, 3.87f, gold.transform.position.z), 0.5f);
 					Tweens = LeanTween.move(star, new Vector3(-3.85f, 3.87f, star.transform.position.z), 0.5f);
-					Tweens = LeanTween.move(diamond, new Vector3(3.72f, 3.87f, diamond.transform.position.z), 0.5f).setOnComplete((Action)EnableCurrencyContainers);
+					Tweens = LeanTween.move(diamond, new Vector3(3.72f, 3.87f, diamond.transform.position.z), 0.5f).setOnComplete(EnableCurrencyContainers);
 				}
 			}
 		}
@@ -198,7 +198,7 @@ namespace BrataRen.Bounzy
 				});
 				if (goldAnimCount < c.Value.softCurrency / 100f)
 				{
-					Tweens = LeanTween.delayedCall(0.75f / (c.Value.softCurrency / 100f), (Action)StartFirstGoldAnimation);
+					Tweens = LeanTween.delayedCall(0.75f / (c.Value.softCurrency / 100f), StartFirstGoldAnimation);
 				}
 			}
 		}
@@ -261,7 +261,7 @@ namespace BrataRen.Bounzy
 				});
 				if (diamondAnimCount < c.Value.hardCurrency)
 				{
-					Tweens = LeanTween.delayedCall(0.75f / (float)c.Value.hardCurrency, (Action)StartFirstDiamondAnimation);
+					Tweens = LeanTween.delayedCall(0.75f / (float)c.Value.hardCurrency, StartFirstDiamondAnimation);
 				}
 			}
 		}
@@ -294,7 +294,7 @@ namespace BrataRen.Bounzy
 				});
 				if (starAnimCount < CalcUtils.CalculateTP(c.Value.earnedStage))
 				{
-					Tweens = LeanTween.delayedCall(0.75f / (float)CalcUtils.CalculateTP(c.Value.earnedStage), (Action)StartFirstStarAnimation);
+					Tweens = LeanTween.delayedCall(0.75f / (float)CalcUtils.CalculateTP(c.Value.earnedStage), StartFirstStarAnimation);
 				}
 			}
 		}
@@ -345,7 +345,7 @@ namespace BrataRen.Bounzy
 			OpenChest();
 			GameServices.GetAudioService().PauseMusic();
 			GameServices.GetAudioService().PlayEffect("chestunlocked");
-			Tweens = LeanTween.delayedCall(2.5f, (Action)MoveGoldDiamond);
+			Tweens = LeanTween.delayedCall(2.5f, MoveGoldDiamond);
 		}
 		internal override void OnMenuWillDisappear()
 		{

@@ -23,7 +23,7 @@ namespace BrataRen.Bounzy
 			OkButtonStage.onClick.AddListener(OnCloseButtonClicked);
 			CancelButtonStage.onClick.AddListener(OnCloseButtonClicked);
 			WatchRewardedButton.onClick.AddListener(OnWatchRewardedButtonClicked);
-			LeanTween.delayedCall(8f, (Action)OnTimeOut);
+			LeanTween.delayedCall(8f, OnTimeOut);
 		}
 		private void OnTimeOut()
 		{

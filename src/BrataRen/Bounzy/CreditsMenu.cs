@@ -28,7 +28,7 @@ namespace BrataRen.Bounzy
 		{
 			creditsRectTransform.anchoredPosition = new Vector2(0f, -2250f);
 			creditsRectTransform.gameObject.SetActive(false);
-			LeanTween.delayedCall(creditsRectTransform.gameObject, 0.3f, (Action)LoadCredits);
+			LeanTween.delayedCall(creditsRectTransform.gameObject, 0.3f, LoadCredits);
 		}
 		private void LoadCredits()
 		{

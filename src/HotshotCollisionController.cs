@@ -95,7 +95,7 @@ public class HotshotCollisionController : MonoBehaviour {
         float angleToRight = Vector3.Angle(Vector3.right, rb.velocity);
         float angleToLeft = Vector3.Angle(Vector3.left, rb.velocity);
 
-        if (angleToRight <= 4.5f || angleToLeft <= 4.5f) {
+        if (angleToRight <= Constants.MIN_BOUNCE_ANGLE || angleToLeft <= Constants.MIN_BOUNCE_ANGLE) {
 
             float newXSq = Mathf.Pow(rb.velocity.x, 2f) - 2 * Mathf.Abs(rb.velocity.y) - 1f;
 

@@ -118,7 +118,7 @@ public class JuggernautCollisionController : MonoBehaviour
             float left = Vector3.Angle ( Vector3.left, rigidbody.velocity);
 
             // velocity direction is same
-            if (right <= 4.5f || left <= 4.5f) {
+            if (right <= Constants.MIN_BOUNCE_ANGLE || left <= Constants.MIN_BOUNCE_ANGLE) {
                 float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rigidbody.velocity.x, 2) - 2 * Mathf.Abs ( rigidbody.velocity.y ) - 1 ) );
 
                 rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1);

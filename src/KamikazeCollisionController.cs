@@ -70,7 +70,7 @@ public class KamikazeCollisionController : MonoBehaviour
         float left = Vector3.Angle ( Vector3.left, rigidbody.velocity);
 
         // velocity direction is same
-        if (right <= 4.5f || left <= 4.5f) {
+        if (right <= Constants.MIN_BOUNCE_ANGLE || left <= Constants.MIN_BOUNCE_ANGLE) {
             float speed = rigidbody.velocity.magnitude;
             float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rigidbody.velocity.x, 2) - 2 * Mathf.Abs(rigidbody.velocity.y) - 1 ) );
 

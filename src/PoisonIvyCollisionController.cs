@@ -81,7 +81,7 @@ public class PoisonIvyCollisionController : MonoBehaviour
         float left = Vector3.Angle ( Vector3.left, rb.velocity);
 
         // velocity direction is same
-        if (right <= 4.5f || left <= 4.5f) {
+        if (right <= Constants.MIN_BOUNCE_ANGLE || left <= Constants.MIN_BOUNCE_ANGLE) {
             float newVelocityX = Mathf.Sqrt ( Mathf.Max ( 0f, Mathf.Pow( rb.velocity.x, 2) - 2 * Mathf.Abs(rb.velocity.y) - 1 ) );
 
             rb.velocity = new Vector2 (newVelocityX * Mathf.Sign(rb.velocity.x) , rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1);

@@ -50,12 +50,12 @@ public class UnitCollisionController : MonoBehaviour
         float fromRight = Vector3.Angle(Vector3.right, rb.velocity);
         float fromLeft = Vector3.Angle(Vector3.left, rb.velocity);
         float fromUp = Vector3.Angle(Vector3.up, rb.velocity);
-        if (fromRight <= 4.5f || fromLeft <= 4.5f)
+        if (fromRight <= Constants.MIN_BOUNCE_ANGLE || fromLeft <= Constants.MIN_BOUNCE_ANGLE)
         {
             float newX = Mathf.Sqrt(Mathf.Max(0f, Mathf.Pow(rb.velocity.x, 2) - 2 * Mathf.Abs(rb.velocity.y) - 1));
             rb.velocity = new Vector2(newX * Mathf.Sign(rb.velocity.x), rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1f);
         } 
-        else if (fromUp < 4.5f)
+        else if (fromUp < Constants.MIN_BOUNCE_ANGLE)
         {
             float newY = Mathf.Sqrt(Mathf.Max(0f, Mathf.Pow(rb.velocity.y, 2) - 2 * Mathf.Abs(rb.velocity.x) - 1));
             rb.velocity = new Vector2(rb.velocity.x + Mathf.Sign(rb.velocity.x) * 1f, newY * Mathf.Sign(rb.velocity.y));

@@ -30,7 +30,7 @@ namespace BrataRen.Bounzy
             PersistChestState(chestState);
             UiUtils.UpdateTimeContainerContext(true);
             UiUtils.UpdateRemainingTimeContext((int)chestState.remainingTime);
-            chestUnlockCost = Mathf.CeilToInt((this.chestState.remainingTime / 10800) * 30);
+            chestUnlockCost = Mathf.CeilToInt((this.chestState.remainingTime / Constants.CHEST_DURATION) * Constants.CHEST_COST);
             UiUtils.UpdateChestUnlockCostContext(chestUnlockCost);
 
             if (!status.Equals(ChestStatus.UNLOCKING)) {
@@ -72,7 +72,7 @@ namespace BrataRen.Bounzy
                         ExpireActiveDailyChallenge();
                     } else {
                         UiUtils.UpdateRemainingTimeContext((int)chestState.remainingTime);
-                        chestUnlockCost = Mathf.CeilToInt((this.chestState.remainingTime / 10800) * 30);
+                        chestUnlockCost = Mathf.CeilToInt((this.chestState.remainingTime / Constants.CHEST_DURATION) * Constants.CHEST_COST);
                         UiUtils.UpdateChestUnlockCostContext(chestUnlockCost);
                     }
                 } else {
@@ -133,10 +133,10 @@ namespace BrataRen.Bounzy
             chestState = LoadChestState();
             if (chestState == null){
                 status = ChestStatus.UNLOCKING;
-                ChestServiceState(new ChestState(DateTime.UtcNow, new TimeSpan(0, 0, 10800)));
+                ChestServiceState(new ChestState(DateTime.UtcNow, new TimeSpan(0, 0, Constants.CHEST_DURATION)));
                 return;
             }
-            var remainingDuration = (chestState.activationTime.Add(new TimeSpan(0, 0, 10800)) - DateTime.UtcNow).TotalSeconds;
+            var remainingDuration = (chestState.activationTime.Add(new TimeSpan(0, 0, Constants.CHEST_DURATION)) - DateTime.UtcNow).TotalSeconds;
 
             if (remainingDuration <= 0){
                 UnlockChest();

@@ -153,7 +153,7 @@ namespace BrataRen.Bounzy
             var diamondObject = ObjectPool.GetInstance().GetObject("Diamond");
             particles.Add(diamondObject);
 
-            diamondObject.transform.position = new Vector3(-0.66f, -3.99f, -4.25f);
+            diamondObject.transform.position = new Vector3(-0.66f, -3.99f, Constants.CHEST_ITEMS_Z);
             diamondObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
             diamondObject.SetActive(true);
 
@@ -163,7 +163,7 @@ namespace BrataRen.Bounzy
             Tweens = LeanTween.rotateAround(diamondObject, new Vector3(0, 1, 0), 1000, 0.8f)
                 .setRepeat(999);
 
-            Tweens = LeanTween.move(diamondObject, new Vector3(randomX, randomY, -4.25f), 0.6f)
+            Tweens = LeanTween.move(diamondObject, new Vector3(randomX, randomY, Constants.CHEST_ITEMS_Z), 0.6f)
                 .setOnComplete(()=>StartSecondDiamondAnimation(diamondObject));
 
             var reward = PlayerUtils.GetHardCurrencyForCurrentBadge() / 10;
@@ -181,7 +181,7 @@ namespace BrataRen.Bounzy
             }
 
             Tweens = LeanTween.move(diamondObject,
-                    new Vector3(diamondIcon.transform.position.x, diamondIcon.transform.position.y, -4.25f), 0.6f)
+                    new Vector3(diamondIcon.transform.position.x, diamondIcon.transform.position.y, Constants.CHEST_ITEMS_Z), 0.6f)
                 .setOnComplete(()=>
                 {
                     DestroyDiamond(diamondObject);

@@ -126,7 +126,7 @@ namespace BrataRen.Bounzy
 						orb = ObjectPool.GetInstance().GetObject("Orb");
 						orb.GetComponentInChildren<SpriteRenderer>().sprite = UnitVisualFactory.Instance.GetUnitVisual(unit.powerLevel).visual;
 						orb.SetActive(true);
-						orb.transform.position = new Vector3(0f, 0f, -4.25f);
+						orb.transform.position = new Vector3(0f, 0f, Constants.CHEST_ITEMS_Z);
 						orb.GetComponentInChildren<Animator>().Play("ChestOpenUnit", -1, 1f);
 					}
 					gold.transform.position = new Vector3(-0.58f, 3.87f, gold.transform.position.z);
@@ -145,7 +145,7 @@ namespace BrataRen.Bounzy
 					{
 						orb = ObjectPool.GetInstance().GetObject("Orb");
 						orb.GetComponentInChildren<SpriteRenderer>().sprite = UnitVisualFactory.Instance.GetUnitVisual(unit.powerLevel).visual;
-						orb.transform.position = new Vector3(0f, 0f, -4.25f);
+						orb.transform.position = new Vector3(0f, 0f, Constants.CHEST_ITEMS_Z);
 						orb.SetActive(true);
 					}
 
@@ -186,13 +186,13 @@ namespace BrataRen.Bounzy
 				goldAnimCount++;
 				GameObject goldObject = ObjectPool.GetInstance().GetObject("Coin");
 				particles.Add(goldObject);
-				goldObject.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+				goldObject.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
 				goldObject.transform.localScale = new Vector3(1.37f, 1.7f, 1.7f);
 				goldObject.SetActive(true);
 				float x = UnityEngine.Random.Range(-1.5f, 1.5f);
 				float y = UnityEngine.Random.Range(5.7f, 7.26f);
 				Tweens = LeanTween.rotateAround(goldObject, new Vector3(0f, 1f, 0f), 1000f, 0.8f);
-				Tweens = LeanTween.move(goldObject, new Vector3(x, y, -4.25f), 0.325f).setOnComplete(delegate
+				Tweens = LeanTween.move(goldObject, new Vector3(x, y, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(delegate
 				{
 					StartSecondGoldAnimation(goldObject);
 				});
@@ -215,7 +215,7 @@ namespace BrataRen.Bounzy
 		private void DestroyGold(GameObject go)
 		{
 			LeanTween.cancel(go);
-			go.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+			go.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
 			particles.Remove(go);
 			ObjectPool.GetInstance().ReturnObject(go);
 			StartUiAnimation(goldIcon);
@@ -223,7 +223,7 @@ namespace BrataRen.Bounzy
 		private void DestroyDiamond(GameObject go)
 		{
 			LeanTween.cancel(go);
-			go.transform.position = new Vector3(3.72f, 3.87f, -4.25f);
+			go.transform.position = new Vector3(3.72f, 3.87f, Constants.CHEST_ITEMS_Z);
 			particles.Remove(go);
 			ObjectPool.GetInstance().ReturnObject(go);
 			StartUiAnimation(diamondIcon);
@@ -231,7 +231,7 @@ namespace BrataRen.Bounzy
 		private void DestroyStar(GameObject go)
 		{
 			LeanTween.cancel(go);
-			go.transform.position = new Vector3(-3.85f, 3.87f, -4.25f);
+			go.transform.position = new Vector3(-3.85f, 3.87f, Constants.CHEST_ITEMS_Z);
 			particles.Remove(go);
 			ObjectPool.GetInstance().ReturnObject(go);
 			StartUiAnimation(starIcon);
@@ -249,13 +249,13 @@ namespace BrataRen.Bounzy
 				diamondAnimCount++;
 				GameObject diamondObject = ObjectPool.GetInstance().GetObject("Diamond");
 				particles.Add(diamondObject);
-				diamondObject.transform.position = new Vector3(3.72f, 3.87f, -4.25f);
+				diamondObject.transform.position = new Vector3(3.72f, 3.87f, Constants.CHEST_ITEMS_Z);
 				diamondObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
 				diamondObject.SetActive(true);
 				float x = UnityEngine.Random.Range(2f, 5f);
 				float y = UnityEngine.Random.Range(5.7f, 7.26f);
 				Tweens = LeanTween.rotateAround(diamondObject, new Vector3(0f, 1f, 0f), 1000f, 0.8f);
-				Tweens = LeanTween.move(diamondObject, new Vector3(x, y, -4.25f), 0.325f).setOnComplete(delegate
+				Tweens = LeanTween.move(diamondObject, new Vector3(x, y, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(delegate
 				{
 					StartSecondDiamondAnimation(diamondObject);
 				});
@@ -282,13 +282,13 @@ namespace BrataRen.Bounzy
 				starAnimCount++;
 				GameObject starObject = ObjectPool.GetInstance().GetObject("Star");
 				particles.Add(starObject);
-				starObject.transform.position = new Vector3(-3.85f, 3.87f, -4.25f);
+				starObject.transform.position = new Vector3(-3.85f, 3.87f, Constants.CHEST_ITEMS_Z);
 				starObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
 				starObject.SetActive(true);
 				float x = UnityEngine.Random.Range(-5f, -2f);
 				float y = UnityEngine.Random.Range(5.7f, 7.26f);
 				Tweens = LeanTween.rotateAround(starObject, new Vector3(0f, 1f, 0f), 1000f, 0.8f);
-				Tweens = LeanTween.move(starObject, new Vector3(x, y, -4.25f), 0.325f).setOnComplete(delegate
+				Tweens = LeanTween.move(starObject, new Vector3(x, y, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(delegate
 				{
 					StartSecondStarAnimation(starObject);
 				});

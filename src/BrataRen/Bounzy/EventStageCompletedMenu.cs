@@ -199,14 +199,14 @@ namespace BrataRen.Bounzy
                 goldAnimCount++;
                 GameObject goldObject = ObjectPool.GetInstance().GetObject("Coin");
                 particles.Add(goldObject);
-                goldObject.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+                goldObject.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
                 goldObject.transform.localScale = new Vector3(1.37f, 1.7f, 1.7f);
                 goldObject.SetActive(true);
                 float randomX = UnityEngine.Random.Range(-1.5f, 1.5f);
                 float randomY = UnityEngine.Random.Range(5.7f, 7.26f);
 
                 Tweens = LeanTween.rotateAround(goldObject, new Vector3(0f, 1f, 0f), 1000f, 0.8f);
-                Tweens = LeanTween.move(goldObject, new Vector3(randomX, randomY, -4.25f), 0.325f).setOnComplete(() =>
+                Tweens = LeanTween.move(goldObject, new Vector3(randomX, randomY, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(() =>
                 {
                     StartSecondGoldAnimation(goldObject);
                 });
@@ -255,7 +255,7 @@ namespace BrataRen.Bounzy
                 diamondAnimCount++;
                 GameObject diamondObject = ObjectPool.GetInstance().GetObject("Diamond");
                 particles.Add(diamondObject);
-                diamondObject.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+                diamondObject.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
                 diamondObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
                 diamondObject.SetActive(true);
 
@@ -263,7 +263,7 @@ namespace BrataRen.Bounzy
                 float randomY = UnityEngine.Random.Range(5.7f, 7.26f);
 
                 Tweens = LeanTween.rotateAround(diamondObject, new Vector3(0f, 1f, 0f), 1000f, 0.8f);
-                Tweens = LeanTween.move(diamondObject, new Vector3(randomX, randomY, -4.25f), 0.325f).setOnComplete(() => StartSecondDiamondAnimation(diamondObject));
+                Tweens = LeanTween.move(diamondObject, new Vector3(randomX, randomY, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(() => StartSecondDiamondAnimation(diamondObject));
 
                 if (diamondAnimCount < c.Value.hardCurrency)
                 {

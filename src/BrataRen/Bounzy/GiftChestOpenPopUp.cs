@@ -136,14 +136,14 @@ namespace BrataRen.Bounzy
             goldAnimCount++;
             GameObject _gold = ObjectPool.GetInstance().GetObject("Coin");
             particles.Add(_gold);
-            _gold.transform.position = new Vector3(-1.34f, 1.8f, -4.25f);
+            _gold.transform.position = new Vector3(-1.34f, 1.8f, Constants.CHEST_ITEMS_Z);
             _gold.transform.localScale = new Vector3(1.37f, 1.7f, 1.7f);
             _gold.SetActive(true);
 
             float posX = UnityEngine.Random.Range(-1.5f, 1.5f);
             float posY = UnityEngine.Random.Range(5.7f, 7.26f);
             Tweens = LeanTween.rotateAround(_gold, Vector3.up, 1000f, 0.8f);
-            Tweens = LeanTween.move(_gold, new Vector3(posX, posY, -4.25f), 0.325f)
+            Tweens = LeanTween.move(_gold, new Vector3(posX, posY, Constants.CHEST_ITEMS_Z), 0.325f)
                 .setOnComplete(() => StartSecondGoldAnimation(_gold));
 
             if (goldAnimCount < c.softCurrency / 100f)
@@ -164,7 +164,7 @@ namespace BrataRen.Bounzy
         {
             LeanTween.cancel(go);
             particles.Remove(go);
-            go.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+            go.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
             ObjectPool.GetInstance().ReturnObject(go);
 
             StartUiAnimation(goldIcon);

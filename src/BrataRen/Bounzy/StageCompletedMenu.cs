@@ -203,7 +203,7 @@ namespace BrataRen.Bounzy
                         orb = ObjectPool.GetInstance().GetObject("Orb");
                         orb.GetComponentInChildren<SpriteRenderer>().sprite = UnitVisualFactory.Instance.GetUnitVisual(unit.powerLevel).visual;
                         orb.SetActive(true);
-                        orb.transform.position = new Vector3(0, 0, -4.25f);
+                        orb.transform.position = new Vector3(0, 0, Constants.CHEST_ITEMS_Z);
                         orb.GetComponentInChildren<Animator>().Play("ChestOpenUnit", -1, 1);
                     }
                     gold.transform.position = new Vector3(-0.58f, 3.87f, gold.transform.position.z);
@@ -223,7 +223,7 @@ namespace BrataRen.Bounzy
                     {
                         orb = ObjectPool.GetInstance().GetObject("Orb");
                         orb.GetComponentInChildren<SpriteRenderer>().sprite = UnitVisualFactory.Instance.GetUnitVisual(unit.powerLevel).visual;
-                        orb.transform.position = new Vector3(0, 0, -4.25f);
+                        orb.transform.position = new Vector3(0, 0, Constants.CHEST_ITEMS_Z);
                         orb.SetActive(true);
                     }
                     Tweens = LeanTween.move(gold, new Vector3(-0.58f, 3.87f, gold.transform.position.z), 0.5f);
@@ -272,13 +272,13 @@ namespace BrataRen.Bounzy
                 GameObject goldObject = ObjectPool.GetInstance().GetObject("Coin");
                 particles.Add(goldObject);
 
-                goldObject.transform.position = new Vector3(-0.58f, 3.87f, -4.25f);
+                goldObject.transform.position = new Vector3(-0.58f, 3.87f, Constants.CHEST_ITEMS_Z);
                 goldObject.transform.localScale = new Vector3(1.37f, 1.7f, 1.7f);
                 goldObject.SetActive(true);
                 float newPosX = UnityEngine.Random.Range(-1.5f, 1.5f);
                 float newPosY = UnityEngine.Random.Range(5.7f, 7.26f);
                 Tweens = LeanTween.rotateAround(goldObject, new Vector3(0, 1, 0), 1000, 0.8f);
-                Tweens = LeanTween.move(goldObject, new Vector3(newPosX, newPosY, -4.25f), 0.325f).setOnComplete(() => { StartSecondGoldAnimation(goldObject); });
+                Tweens = LeanTween.move(goldObject, new Vector3(newPosX, newPosY, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(() => { StartSecondGoldAnimation(goldObject); });
                 if (goldAnimCount < (c.Value.softCurrency / 100f))
                 {
                     Tweens = LeanTween.delayedCall(0.75f / (c.Value.softCurrency / 100f), StartFirstGoldAnimation);
@@ -333,13 +333,13 @@ namespace BrataRen.Bounzy
                 GameObject diamondObject = ObjectPool.GetInstance().GetObject("Diamond");
                 particles.Add(diamondObject);
 
-                diamondObject.transform.position = new Vector3(3.72f, 3.87f, -4.25f);
+                diamondObject.transform.position = new Vector3(3.72f, 3.87f, Constants.CHEST_ITEMS_Z);
                 diamondObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
                 diamondObject.SetActive(true);
                 float newPosX = UnityEngine.Random.Range(2f, 5f);
                 float newPosY = UnityEngine.Random.Range(5.7f, 7.26f);
                 Tweens = LeanTween.rotateAround(diamondObject, new Vector3(0, 1, 0), 1000, 0.8f);
-                Tweens = LeanTween.move(diamondObject, new Vector3(newPosX, newPosY, -4.25f), 0.325f).setOnComplete(() => { StartSecondDiamondAnimation(diamondObject); });
+                Tweens = LeanTween.move(diamondObject, new Vector3(newPosX, newPosY, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(() => { StartSecondDiamondAnimation(diamondObject); });
 
                 if (diamondAnimCount < c.Value.hardCurrency)
                 {
@@ -364,13 +364,13 @@ namespace BrataRen.Bounzy
                 GameObject starObject = ObjectPool.GetInstance().GetObject("Star");
                 particles.Add(starObject);
 
-                starObject.transform.position = new Vector3(-3.85f, 3.87f, -4.25f);
+                starObject.transform.position = new Vector3(-3.85f, 3.87f, Constants.CHEST_ITEMS_Z);
                 starObject.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
                 starObject.SetActive(true);
                 float newPosX = UnityEngine.Random.Range(-5f, -2f);
                 float newPosY = UnityEngine.Random.Range(5.7f, 7.26f);
                 Tweens = LeanTween.rotateAround(starObject, new Vector3(0, 1, 0), 1000, 0.8f);
-                Tweens = LeanTween.move(starObject, new Vector3(newPosX, newPosY, -4.25f), 0.325f).setOnComplete(() => { StartSecondStarAnimation(starObject); });
+                Tweens = LeanTween.move(starObject, new Vector3(newPosX, newPosY, Constants.CHEST_ITEMS_Z), 0.325f).setOnComplete(() => { StartSecondStarAnimation(starObject); });
 
                 if (starAnimCount < CalcUtils.CalculateTP(c.Value.earnedStage))
                 {

@@ -496,7 +496,7 @@ public class MainMenu : MenuSystem.Menu
 	{
 		base.OnMenuWillAppear();
 		GameData gameData = (GameData)Context.GetInstance().GetData("game_context", "game_data");
-		((UnityEngine.UI.Selectable)(object)PlayButton).interactable = true;
+		PlayButton.interactable = true;
 		if (gameData.player.stageLevel > 2)
 		{
 			gameData.player.canSeeAds = true;

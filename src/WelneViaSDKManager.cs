@@ -61,19 +61,8 @@ public class WelneViaSDKManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android && mtaManager != null)
         {
             Debug.Log("ReportCustomKVEvent:" + _event.ToString());
-            object props = WelneViaMTAManager.DictToJavaProperties(dict);
-            try
-            {
+            using (AndroidJavaObject props = WelneViaMTAManager.DictToJavaProperties(dict))
                 currentActivity.Call("trackCustomKVEvent", new object[2] { _event.ToString(), props });
-            }
-            finally
-            {
-                IDisposable disposableProps = props as IDisposable;
-                if (disposableProps != null)
-                {
-                    disposableProps.Dispose();
-                }
-            }
         }
     }
 

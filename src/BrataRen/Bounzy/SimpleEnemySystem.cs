@@ -70,14 +70,7 @@ namespace BrataRen.Bounzy {
                     continue;
                 }
 			}
-			if (spawningEnemyType.Equals("strong") && !didSpawnStrongEnemy) {
-				didSpawnStrongEnemy = true;
-				TutorialController.context.AddTrigger("strong_enemy_spawned");
-			}
-			if (spawningEnemyType.Equals("superstrong") && !didSpawnBoss) {
-				didSpawnBoss = true;
-				TutorialController.context.AddTrigger("boss_spawned");
-			}
+			CheckSpawnTutorialTriggers(spawningEnemyType);
 		} 
 
         void SpawnEnemiesForFixedLevel(StageData stage) {

@@ -23,9 +23,9 @@ namespace BrataRen.Bounzy
             HeroUnitData[] savedHeroUnits = JsonConvert.DeserializeObject<HeroUnitData[]>(json);
             for (int i = 0; i < heroUnits.Length; i++)
             {
-                HeroUnitData[] matches = savedHeroUnits.Where(hu => hu.id == heroUnits[i].id).Take(1).ToArray();
-                if (matches.Length > 0)
-                    heroUnits[i].level = matches[0].level;
+                HeroUnitData saved = savedHeroUnits.FirstOrDefault(hu => hu.id == heroUnits[i].id);
+                if (saved != null)
+                    heroUnits[i].level = saved.level;
             }
 
             return heroUnits;

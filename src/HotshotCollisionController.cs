@@ -1,19 +1,13 @@
-using System.Collections.Generic;
 using UnityEngine;
 using BrataRen.Bounzy;
 
 public class HotshotCollisionController : MonoBehaviour {
 
 	private Vector2 direction;
-	private List<GameObject> particles;
 	private Rigidbody2D rb;
 
 	void Awake() {
 		rb = GetComponent<Rigidbody2D>();
-	}
-
-	void Start() {
-		 particles = new List<GameObject>();
 	}
 
 	private void OnCollisionEnter2D(Collision2D collision) {
@@ -61,7 +55,6 @@ public class HotshotCollisionController : MonoBehaviour {
 					entitasSpell.transform.position = collision.gameObject.transform.position;
 					particle.transform.position = collision.gameObject.transform.position;
 					particle.transform.up = direction;
-					particles.Add(particle);
 
 					if(enemy.entity.enemy.data.type.Equals("superstrong")) {
 						particle.transform.localScale = new Vector3(3f, 1.2f, 3f) * 1.2f;
@@ -76,7 +69,6 @@ public class HotshotCollisionController : MonoBehaviour {
 					entitasSpell.SetActive(true);
 					particle.SetActive(true);
 					LeanTween.delayedCall(1f, () => {
-						particles.Remove(particle);
 						ObjectPool.GetInstance()
 							.ReturnObject(particle);
 					});
@@ -106,14 +98,5 @@ public class HotshotCollisionController : MonoBehaviour {
                     rb.velocity.y + Mathf.Sign(rb.velocity.y) * 1f);
             }
         }
-	}
-
-	void ReturnParticles() {
-		foreach(GameObject particle in this.particles) {
-			ObjectPool.GetInstance()
-				.ReturnObject(particle);
-		}
-
-		particles.Clear();
 	}
 }

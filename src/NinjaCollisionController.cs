@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Entitas;
 using BrataRen.Bounzy;
@@ -8,13 +7,10 @@ public class NinjaCollisionController : MonoBehaviour
     private Rigidbody2D            rigidbody;
     private EntityLink             unitLink;
 
-    private List<GameObject>       particles;
-
     private void Awake() 
     {
         rigidbody          = GetComponent<Rigidbody2D>();
         unitLink           = GetComponentInParent<EntityLink>();
-        particles          = new List<GameObject>();
     }
 
     // Binding
@@ -91,9 +87,7 @@ public class NinjaCollisionController : MonoBehaviour
                         particle.transform.localScale = Vector3.one * 0.5f;
                     }
                     particle.SetActive(true);
-                    particles.Add(particle);
                     LeanTween.delayedCall(1.0f, () => {
-                        particles.Remove(particle);
                         ObjectPool.GetInstance().ReturnObject(particle);
                     });
                 }
@@ -134,11 +128,5 @@ public class NinjaCollisionController : MonoBehaviour
                 rigidbody.velocity = new Vector2 (newVelocityX * Mathf.Sign(rigidbody.velocity.x) , rigidbody.velocity.y + Mathf.Sign(rigidbody.velocity.y) * 1);
             }
         }
-    }
-    private void ReturnParticles() {
-        foreach (GameObject p in particles) {
-            ObjectPool.GetInstance().ReturnObject(p);
-        }
-        particles.Clear();
     }
 }

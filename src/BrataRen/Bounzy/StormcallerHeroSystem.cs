@@ -115,15 +115,6 @@ namespace BrataRen.Bounzy
             go.gameObject.SetActive(true);
         }
 
-        void ReturnParticles()
-        {
-            TempNeighbours.Clear();
-            HitList.Clear();
-            foreach (var particle in particles)
-                ObjectPool.GetInstance().ReturnObject(particle);
-            particles.Clear();
-        }
-
         void ReturnParticlesLater()
         {
             var batch = new List<GameObject>(particles);

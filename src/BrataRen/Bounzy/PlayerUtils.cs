@@ -168,7 +168,7 @@ namespace BrataRen.Bounzy {
                     GameServices.GetDB().SetBool("didMigrateToV3", true, true);
                 }
 
-                Save();
+                Save(playerData);
                 Debug.Log("Migrating player json to v4");
                 GameServices.GetDB().SetBool("didMigrateToV4", true, true);
                 json = GameServices.GetDB().GetString("player");
@@ -177,8 +177,8 @@ namespace BrataRen.Bounzy {
             return PlayerFactory.LoadFromSavedData(json);
         }
 
-        public static void Save() {
-            var playerData = GetGame().player;
+        public static void Save(PlayerData? migrated = null) {
+            var playerData = migrated ?? GetGame().player;
             PlayerSaveData playerSaveData = new PlayerSaveData();
 
             playerSaveData.stageLevel = playerData.stageLevel;

@@ -118,6 +118,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FireballInFlightWhenThePlayerGoesHomeIsNotCountedInTheNextGame()
+		{
+			Random.InitState(0);   // the spawns of a new process
+			PlayAsReturningPlayerAt(40);
+			// Turns with the units swiped back at once, until a ranged enemy's fireball flies at the wall.
+			for (int turn = 0; turn < 10 && StageUtils.UpcomingRangedEnemyDamage() == 0; turn++)
+				Session.Run("touch down 540 1000", "touch move 540 1100", "touch up 540 1100", "wait 1",
+					"touch down 540 1200", "touch move 540 800", "touch up 540 400", "wait 1.5");
+			Assert.NotEqual(0, StageUtils.UpcomingRangedEnemyDamage());
+
+			Session.Run("click InGameMenu.onPauseButtonClicked", "wait 1", "click PauseMenu.onHomeButtonClicked", "wait 4",
+				"click MainMenu.OnPlayButtonClicked", "wait 4");
+			Assert.Equal(GameStatus.WAITING_INPUT, Status);
+			Assert.Equal(0, StageUtils.UpcomingRangedEnemyDamage());
+		}
+
+		[Fact]
 		public void PowerUpRefusedOutsideThePlayersTurnOrWithoutDiamondsAndGivenForAVideo()
 		{
 			PlayAsReturningPlayerAt(6, diamonds: 5);

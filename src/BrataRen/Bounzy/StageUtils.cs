@@ -14,11 +14,13 @@ namespace BrataRen.Bounzy
             GameController.OnGameInitializing.AddListener((GameData game) => {
                 StageUtils.SetCommanderHealth(game.player.commander.wall.health);
                 StageUtils.SetInitialArmyDamage(PlayerUtils.GetTotalArmyDamage());
+                _upcomingRangedEnemyDamage = 0;
             });
             
             EventGameController.OnGameInitializing.AddListener((GameData game) => {
                 StageUtils.SetCommanderHealth(game.player.commander.wall.health);
                 StageUtils.SetInitialArmyDamage(PlayerUtils.GetTotalArmyDamage());
+                _upcomingRangedEnemyDamage = 0;
             });
         }
         private static GameData game {

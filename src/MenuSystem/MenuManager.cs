@@ -69,8 +69,6 @@ namespace MenuSystem {
             }
 
             Menu newMenu = activeMenu.presentingMenu;
-            // unlink prev menu
-            newMenu.presentedMenu = null;
             // link parent as prev menu
             activeMenu.presentingMenu = null;
 
@@ -78,6 +76,8 @@ namespace MenuSystem {
             activeMenu = newMenu;
 
             ToggleMenus(oldMenu, newMenu, true);
+            // unlink prev menu once the parent has seen what it returns from
+            newMenu.presentedMenu = null;
         }
 
         public void PopToRoot() {

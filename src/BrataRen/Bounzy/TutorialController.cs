@@ -101,7 +101,7 @@ namespace BrataRen.Bounzy
             {
                 CheckAwaitingTutorials();
             }
-            else
+            else if (awaitingTutorials.Count == 0)
             {
                 Disable();
             }

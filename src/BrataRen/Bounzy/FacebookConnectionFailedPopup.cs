@@ -18,8 +18,8 @@ namespace BrataRen.Bounzy {
 			GameServices.GetBackendService().AddListener(BrataRen.Framework.Services.GameBackend.GameBackendServiceEvent.AUTHENTICATION_SUCCESS, new Action(delegate {
 				if (_menuManager.activeMenu.type == MenuType.FacebookConnectionFailed) {
 					_menuManager.Pop();
+					_menuManager.PresentMenu(MenuType.FacebookConnecting);
 				}
-				_menuManager.PresentMenu(MenuType.FacebookConnecting);
 			}));
         }
 
